@@ -1,0 +1,116 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Silver.Blazor.Editor.Components.Shared;
+using Silver.Blazor.Editor.Models;
+using Silver.Models.Actions;
+
+namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearchResult;
+
+/// <summary>
+/// Represents the result of a search for a <see cref="LoopAction"/>.
+/// </summary>
+public class LoopActionSearchResult : SilverSolutionComponentBase
+{
+    #region Parameters
+
+    [Parameter]
+    public LoopAction LoopAction { get; set; }
+    [Parameter]
+    public string[] UrlSegments { get; set; }
+    /// <summary>
+    /// Gets or sets the search title text for the action search result.
+    /// </summary>
+    [Parameter]
+    public string SearchTitleText { get; set; }
+    [Parameter]
+    public Action<bool> ComponentHasLink { get; set; }
+    [CascadingParameter(Name = "SearchTerm")]
+    public string SearchTerm { get; set; }
+    [CascadingParameter(Name = "SearchViewModel")]
+    public SearchViewModel SearchViewModel { get; set; }
+    [Parameter]
+    public bool IsVisible { get; set; }
+    [Parameter]
+    public int Depth { get; set; }
+    #endregion
+
+    #region Rendering
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        // Nothing is rendered when there is no action, no search term, or no match.
+        if (!ShouldRenderComponent())
+        {
+            return;
+        }
+
+        builder.OpenElement(0, "div");
+        // The panel is hidden by class instead of being removed, so the children keep their state
+        // when it is shown again.
+        builder.AddAttribute(1, "class", "search-property " + (IsVisible ? "d-flex" : "d-none"));
+
+        builder.OpenElement(2, "div");
+        builder.OpenComponent<MatchResultLink>(3);
+        builder.AddComponentParameter(4, "IsBold", true);
+        builder.AddComponentParameter(5, "Href", GenerateLink());
+        builder.AddComponentParameter(6, "Text", SearchTitleText);
+        builder.CloseComponent();
+        builder.CloseElement();
+
+        builder.AddMarkupContent(7, "\n        ");
+
+        builder.OpenElement(8, "div");
+        builder.AddAttribute(9, "class", "search-group");
+
+        builder.OpenComponent<GenericL1SearchResultComponent>(10);
+        // The parent callback is wrapped here, so ComponentHasLink must be set while the child
+        // renders.
+        builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(hasLink => ComponentHasLink(hasLink)));
+        builder.AddComponentParameter(12, "BaseEditModel", LoopAction);
+        builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
+        builder.AddComponentParameter(14, "Depth", Depth);
+        builder.AddComponentParameter(15, "IsAction", true);
+        builder.CloseComponent();
+
+        builder.CloseElement();
+        builder.CloseElement();
+    }
+    #endregion
+
+    #region MyRegion
+    /// <summary>
+    /// Returns true only for a non-null action, a non-empty SearchTerm and a positive CheckModel
+    /// match. Only a match is reported to the parent.
+    /// </summary>
+    private bool ShouldRenderComponent()
+    {
+        if (LoopAction is not null)
+        {
+            var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(LoopAction, this.SearchViewModel, this.SearchTerm, ignoreString: true);
+            if (genericL1SearchResultComponent) { this.ComponentHasLink(genericL1SearchResultComponent); }
+            return genericL1SearchResultComponent;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Example: solution ID 7 with segments ["a"] gives "/grapheditor/7/a". Segments are not
+    /// escaped, and a null UrlSegments throws.
+    /// </summary>
+    private string GenerateLink()
+    {
+        var link = "";
+        link += $"/grapheditor/{base.Solution.Configuration.ID.ToString()}";
+        foreach (var url in UrlSegments)
+        {
+            link += $"/{url}";
+        }
+        return link;
+    }
+    #endregion
+
+    #region Injects
+    [Inject]
+    private Silver.Blazor.Editor.Services.IUISearchService uiSearchService { get; set; }
+    #endregion
+
+}
