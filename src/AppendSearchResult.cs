@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Core.Components.Common;
 using Silver.Blazor.Editor;
 using Silver.Models.EditModel;
 

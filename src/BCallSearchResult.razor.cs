@@ -1,9 +1,6 @@
 using Microsoft.AspNetCore.Components;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.BCSearchResult;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Configuration;
-using Silver.Models.Editor;
 using Silver.Models.EditModel.BasementCalls;
 using Silver.Services.EditorServices;
 

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Silver.Blazor.Editor.Components.Solution.SearchComponents.BESearchResult;
 using Silver.Blazor.Editor.Data;
 using Silver.Blazor.Editor.Services;
-using Silver.Models.Editor;
 using Silver.Models.EditModel;
 using Silver.Services.EditorServices;
 using Microsoft.AspNetCore.Components.Web.Virtualization;

@@ -3,7 +3,6 @@ using Silver.Blazor.Editor.Components.Solution.SearchComponents.BESearchResult;
 using Silver.Blazor.Editor.Data;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Models.Editor;
 using Silver.Models.EditModel;
 using Silver.Services.EditorServices;
 

@@ -4,9 +4,7 @@ using Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchResult;
 using Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchResult;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Models.Editor;
 using Silver.Models.EditModel.BasementCalls;
-using Silver.Models.EditModel.Common;
 using Silver.Models.EditModel.Controller;
 using Silver.Services.EditorServices;
 

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Silver.Blazor.Editor.Components.Solution.SearchComponents.BSEListSearchResult;
-using Silver.Models.Editor;
 using Silver.Services.EditorServices;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
 using Microsoft.AspNetCore.Components.Forms;

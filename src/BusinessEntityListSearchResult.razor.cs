@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Silver.Blazor.Editor.Components.Solution.SearchComponents.BSEListSearchResult;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Models.Editor;
 using Silver.Models.EditModel;
 using Silver.Models.EditModel.BusinessEnitytList;
 using Silver.Services.EditorServices;

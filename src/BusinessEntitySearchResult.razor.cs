@@ -6,8 +6,6 @@ using Silver.Blazor.Editor.Data;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
 using Silver.Models.EditModel.BusinessEntity;
-using Silver.Models.EditModel.EnumeratedList;
-using Silver.Models.EditModel.Property;
 using Silver.Services.EditorServices;
 
 namespace Silver.Blazor.Editor.Components.Solution.SearchComponents

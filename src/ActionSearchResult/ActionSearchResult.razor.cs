@@ -6,7 +6,6 @@ using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
 using Silver.Models.Actions;
 using Silver.Services.EditorServices;
-using Silver.Models;
 
 namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearchResult
 {

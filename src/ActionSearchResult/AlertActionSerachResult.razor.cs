@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Models;
 using Silver.Models.Actions;
 using System;
 

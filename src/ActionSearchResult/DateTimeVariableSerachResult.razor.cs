@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Blazor.Editor.Components.Search;
 using Silver.Models.Actions;
 
 namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearchResult

@@ -1,6 +1,5 @@
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Blazor.Editor.Components.Search;
 using Silver.Models.Actions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -5,9 +5,7 @@ using Microsoft.AspNetCore.Components.Web;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
 using Silver.Models.Actions;
-using Silver.Models.ClassFields;
 using Silver.Models.EditModel;
-using Silver.Models.SolutionModel;
 using System.Collections.Immutable;
 
 namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearchResult

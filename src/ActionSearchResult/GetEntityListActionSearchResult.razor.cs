@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
 using Silver.Models.Actions;
-using Silver.Models.ClassFields;
 using Silver.Models.EditModel;
 using System.Collections.Immutable;
 

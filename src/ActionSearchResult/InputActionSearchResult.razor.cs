@@ -1,7 +1,6 @@
 using System;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.ComponentSearchResult;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
 using Silver.Models.Actions;

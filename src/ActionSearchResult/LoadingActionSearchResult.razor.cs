@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Shared;
 using Silver.Blazor.Editor.Models;
 using Silver.Models.Actions;
 
@@ -100,7 +99,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             {
                 // String values are passed to CheckModel with ignoreString set; the empty-term
                 // check runs first, so CheckModel never sees a null or empty term.
-                var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(LoadingAction, this.SearchViewModel, this.SearchTerm, ignoreString: true);
+                var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(LoadingAction, this.SearchViewModel, this.SearchTerm, searchClass: true);
                 // Only a match is reported to the parent, never a miss, so one matching panel is
                 // enough to set the parent's flag.
                 if (genericL1SearchResultComponent) { this.ComponentHasLink(genericL1SearchResultComponent); }

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Shared;
 using Silver.Blazor.Editor.Models;
 using Silver.Models.Actions;
 
@@ -111,7 +110,7 @@ public class MethodActionSearchResult : SilverSolutionComponentBase
     {
         if (MethodAction is not null)
         {
-            var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(MethodAction, this.SearchViewModel, this.SearchTerm, ignoreString: true);
+            var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(MethodAction, this.SearchViewModel, this.SearchTerm, searchClass: true);
             if (genericL1SearchResultComponent) { this.ComponentHasLink(genericL1SearchResultComponent); }
             return genericL1SearchResultComponent;
         }

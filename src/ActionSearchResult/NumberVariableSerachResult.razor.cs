@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Shared;
 using Silver.Blazor.Editor.Models;
 using Silver.Models.Actions;
 
@@ -115,7 +114,7 @@ public class NumberVariableSerachResult : SilverSolutionComponentBase
     {
         if (SetNumberVaribaleItem is not null)
         {
-            var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(SetNumberVaribaleItem, this.SearchViewModel, this.SearchTerm, ignoreString: true);
+            var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(SetNumberVaribaleItem, this.SearchViewModel, this.SearchTerm, searchClass: true);
             if (genericL1SearchResultComponent)
             {
                 this.ComponentHasLink(genericL1SearchResultComponent);

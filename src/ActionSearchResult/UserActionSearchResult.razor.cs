@@ -1,14 +1,9 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.InAppEventTriggerSearchResult;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.MenuSearchComponents;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.Shared;
 using Silver.Blazor.Editor.Models;
-using Silver.Blazor.Editor.Pages;
 using Silver.Blazor.Editor.Services;
 using Silver.Models.Actions;
 using Silver.Models.EditModel;
-using Silver.Models.MenuElements;
 using Silver.Services;
 using System;
 

@@ -1,7 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Core.Components;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.UI;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
 using Silver.Models.EditModel;

@@ -1,16 +1,10 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Core;
-using Silver.Blazor.Editor.Actions;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.SearchResult;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Configuration;
 using Silver.Models.EditModel;
 using Silver.Models.EditModel.BusinessEntity;
 using Silver.Models.EditModel.Lookup;
-using Silver.Services.Configuration;
-using Silver.Services.Models.EditModel;
 using System;
 
 namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchResult

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Configuration;
 using Silver.Models.EditModel.BusinessEntity;
 using Silver.Services.EditorServices;
 

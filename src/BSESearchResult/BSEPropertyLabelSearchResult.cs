@@ -1,10 +1,8 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchResult;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.L1SearchResult;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Configuration;
 using Silver.Models.EditModel.BusinessEntity;
 using Silver.Services.EditorServices;
 

@@ -1,23 +1,10 @@
 using System.Linq;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Shared.Base;
-using Silver.Blazor.Editor.Component.Shared.Button.PopupButton;
-using Silver.Blazor.Editor.Shared.Actions;
-using Silver.Blazor.Editor.Solution.DFPComponents.Common.PropertyGroup;
 using Silver.Models.EditModel.BusinessEntity;
 using Silver.Services.EditorServices;
 using Silver.Blazor.Editor.Services;
-using Silver.Blazor.Editor.Solution.SearchComponents.BusinessEntities.Query;
-using Silver.Blazor.Editor.Component.Shared.Button.CommonButton;
-using Silver.Blazor.Editor.Components.Shared.Base.Dialog.ConfirmDialog;
-using Silver.Blazor.Editor.Components.Shared.Base.Message.DialogMessage;
-using Silver.Blazor.Editor.Services.EditorServices;
-using Silver.Configuration.PathResolver;
 using Silver.Blazor.Editor.Models;
-using Silver.Models.Common.Enum;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.BusinessEntities;
-using Silver.Blazor.Editor.Components.Solution.SearchComponents.BusinessEntities.ListResults;
 using Silver.Blazor.Editor.Components.Solution.SearchComponents;
 
 
@@ -176,9 +163,9 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
         }
         private bool HasSecurity()
         {
-            // includeChildren: true searches the whole Security subtree. It is the gate for the
+            // searchClass: true searches the whole Security subtree. It is the gate for the
             // whole panel, while the Is* checks below decide which groups appear.
-            var hasSecurity = uiSearchService.CheckModel(BusinessEntityEditModel.Security, SearchViewModel, SearchTerm, includeChildren: true);
+            var hasSecurity = uiSearchService.CheckModel(BusinessEntityEditModel.Security, SearchViewModel, SearchTerm, searchClass: true);
             if (hasSecurity)
             {
                 BSEHasSecurity(true);
@@ -190,10 +177,10 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
 
         private bool IsAttribute()
         {
-            // includeChildren: false matches only Security's own values, so a match that lives
+            // searchClass: false matches only Security's own values, so a match that lives
             // only inside a precheck, filter or exception does not show the attribute group.
             var isAttribute = BusinessEntityEditModel.Security != null &&
-                    uiSearchService.CheckModel(BusinessEntityEditModel.Security, SearchViewModel, SearchTerm, includeChildren: false);
+                    uiSearchService.CheckModel(BusinessEntityEditModel.Security, SearchViewModel, SearchTerm, searchClass: false);
             return isAttribute;
         }
 
@@ -207,7 +194,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
             {
                 foreach (var item in BusinessEntityEditModel.Security.PreChecks.PreCheck)
                 {
-                    if (uiSearchService.CheckModel(item, SearchViewModel, SearchTerm, includeChildren: true))
+                    if (uiSearchService.CheckModel(item, SearchViewModel, SearchTerm, searchClass: true))
                     {
                         return true;
                     }
@@ -222,7 +209,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
             {
                 foreach (var item in BusinessEntityEditModel.Security.Filters.Filter)
                 {
-                    if (uiSearchService.CheckModel(item, SearchViewModel, SearchTerm, includeChildren: true))
+                    if (uiSearchService.CheckModel(item, SearchViewModel, SearchTerm, searchClass: true))
                     {
                         return true;
                     }
@@ -239,7 +226,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
             {
                 foreach (var item in BusinessEntityEditModel.Security.Exceptions.Exception)
                 {
-                    if (uiSearchService.CheckModel(item, SearchViewModel, SearchTerm, includeChildren: true))
+                    if (uiSearchService.CheckModel(item, SearchViewModel, SearchTerm, searchClass: true))
                     {
                         return true;
                     }

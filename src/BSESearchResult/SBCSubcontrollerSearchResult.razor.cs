@@ -1,23 +1,10 @@
 using System.Linq;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Shared.Base;
-using Silver.Blazor.Editor.Component.Shared.Button.PopupButton;
-using Silver.Blazor.Editor.Shared.Actions;
-using Silver.Blazor.Editor.Components.Search;
-using Silver.Blazor.Editor.Solution.DFPComponents.Common.PropertyGroup;
 using Silver.Models.EditModel.BusinessEntity;
 using Silver.Services.EditorServices;
 using Silver.Blazor.Editor.Services;
-using Silver.Blazor.Editor.Solution.SearchComponents.Base;
-using Silver.Blazor.Editor.Solution.SearchComponents.BusinessEntities.Query;
-using Silver.Blazor.Editor.Component.Shared.Button.CommonButton;
 using Silver.Blazor.Editor.Models;
-using Silver.Blazor.Editor.Components.Shared.Base.Toast;
-using Silver.Blazor.Editor.Components.Shared.Base.Dialog.ConfirmDialog;
-using Silver.Blazor.Editor.Components.Shared.Base.Message.DialogMessage;
-using Silver.Blazor.Editor.Services.EditorServices;
-using Silver.Configuration.PathResolver;
 using Silver.Models.EditModel.Controller;
 
 
@@ -125,7 +112,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
             {
                 foreach (var item in SBC.SubControllers)
                 {
-                    if (uiSearchService.CheckModel(item, SearchViewModel, SearchTerm, includeChildren: true))
+                    if (uiSearchService.CheckModel(item, SearchViewModel, SearchTerm, searchClass: true))
                     {
                         return true;
                     }

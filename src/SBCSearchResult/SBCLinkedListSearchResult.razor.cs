@@ -1,13 +1,10 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Element;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Blazor.Editor.Solution.EditorComponents;
 using Silver.Models.EditModel;
 using Silver.Models.EditModel.Controller;
 using Silver.Models.EditModel.SilverBusinessEntity;
-using Silver.Models.Enum;
 using Silver.Services.EditorServices;
 
 namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchResult

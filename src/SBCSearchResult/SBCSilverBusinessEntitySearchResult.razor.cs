@@ -1,9 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Silver.Blazor.Editor.Components.Element;
 using Silver.Blazor.Editor.Models;
 using Silver.Blazor.Editor.Services;
-using Silver.Blazor.Editor.Solution.EditorComponents;
 using Silver.Models.EditModel;
 using Silver.Models.EditModel.Controller;
 using Silver.Models.EditModel.SilverBusinessEntity;

@@ -10,11 +10,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Json.Serialization;
 using Silver.Models.EditModel.BusinessEntity;
-using Silver.Models.EditModel.Solution;
 using System.Xml.Serialization;
-using Silver.Models.EditModel.Views;
-using Silver.Models.EditModel.Views.View.Columns;
-using Silver.Models.EditModel.Views.View;
 using System.Collections;
 using Silver.Services.EditorServices;
 
