@@ -3,6 +3,7 @@ using Silver.Blazor.Editor.Models;
 using Silver.Models.Actions;
 using Silver.Models.EditModel;
 using Silver.Services;
+using Silver.Services.EditorServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +20,7 @@ namespace Silver.Blazor.Editor.Services
     public class ActionSearchService : IActionSearchService
     {
         private readonly ISolutionService solutionService;
-        private readonly ISearchService searchService;
+        private readonly ISearchEditService searchService;
 
         public ActionSearchService(ISolutionService solutionService)
         {
