@@ -59,7 +59,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             switch (Action)
             {
                 case UserAction userAction:
-                    // Each kind uses its own outer sequence number, 14 to 27, so switching Action
+                    // Each kind uses its own outer sequence number, 14 to 44, so switching Action
                     // to another kind swaps the whole detail subtree instead of patching one
                     // component type into another.
                     RenderSearchProperty(builder, 14, childBuilder => RenderActionSearchResult<UserActionSearchResult>(childBuilder, "UserAction", userAction, userAction.ActionId));
@@ -102,6 +102,57 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                     break;
                 case DataParserAction dataParserAction:
                     RenderSearchProperty(builder, 27, childBuilder => RenderActionSearchResult<DataParserActionSearchResult>(childBuilder, "DataParserAction", dataParserAction, GetActionMainParentId()));
+                    break;
+                case ConfirmAction confirmAction:
+                    RenderSearchProperty(builder, 28, childBuilder => RenderActionSearchResult<ConfirmActionSearchResult>(childBuilder, "ConfirmAction", confirmAction, GetActionMainParentId()));
+                    break;
+                case AlertAction alertAction:
+                    RenderSearchProperty(builder, 29, childBuilder => RenderActionSearchResult<AlertActionSerachResult>(childBuilder, "AlertAction", alertAction, GetActionMainParentId()));
+                    break;
+                case ConvertorAction convertorAction:
+                    RenderSearchProperty(builder, 30, childBuilder => RenderActionSearchResult<ConvertorActionSearchResult>(childBuilder, "ConvertorAction", convertorAction, GetActionMainParentId()));
+                    break;
+                case DownloadAction downloadAction:
+                    RenderSearchProperty(builder, 31, childBuilder => RenderActionSearchResult<DownloadActionSearchResult>(childBuilder, "DownloadAction", downloadAction, GetActionMainParentId()));
+                    break;
+                case ExportAction exportAction:
+                    RenderSearchProperty(builder, 32, childBuilder => RenderActionSearchResult<ExportActionSearchResult>(childBuilder, "ExportAction", exportAction, GetActionMainParentId()));
+                    break;
+                case IfAction ifAction:
+                    RenderSearchProperty(builder, 33, childBuilder => RenderActionSearchResult<IfActionSearchResult>(childBuilder, "IfAction", ifAction, GetActionMainParentId()));
+                    break;
+                case InputAction inputAction:
+                    RenderSearchProperty(builder, 34, childBuilder => RenderActionSearchResult<InputActionSearchResult>(childBuilder, "InputAction", inputAction, GetActionMainParentId()));
+                    break;
+                case LoadFileAction loadFileAction:
+                    RenderSearchProperty(builder, 35, childBuilder => RenderActionSearchResult<LoadFileActionSearchResult>(childBuilder, "LoadFileAction", loadFileAction, GetActionMainParentId()));
+                    break;
+                case LoadingAction loadingAction:
+                    RenderSearchProperty(builder, 36, childBuilder => RenderActionSearchResult<LoadingActionSearchResult>(childBuilder, "LoadingAction", loadingAction, GetActionMainParentId()));
+                    break;
+                case LoopAction loopAction:
+                    RenderSearchProperty(builder, 37, childBuilder => RenderActionSearchResult<LoopActionSearchResult>(childBuilder, "LoopAction", loopAction, GetActionMainParentId()));
+                    break;
+                case MethodCallerAction methodCallerAction:
+                    RenderSearchProperty(builder, 38, childBuilder => RenderActionSearchResult<MethodCallerActionSearchResult>(childBuilder, "MethodCallerAction", methodCallerAction, GetActionMainParentId()));
+                    break;
+                case NavigationAction navigationAction:
+                    RenderSearchProperty(builder, 39, childBuilder => RenderActionSearchResult<NavigationActionSearchResult>(childBuilder, "NavigationAction", navigationAction, GetActionMainParentId()));
+                    break;
+                case SaveFileAction saveFileAction:
+                    RenderSearchProperty(builder, 40, childBuilder => RenderActionSearchResult<SaveFileActionSearchResult>(childBuilder, "SaveFileAction", saveFileAction, GetActionMainParentId()));
+                    break;
+                case SendMailAction sendMailAction:
+                    RenderSearchProperty(builder, 41, childBuilder => RenderActionSearchResult<SendMailActionSearchResult>(childBuilder, "SendMailAction", sendMailAction, GetActionMainParentId()));
+                    break;
+                case SetVariableAction setVariableAction:
+                    RenderSearchProperty(builder, 42, childBuilder => RenderActionSearchResult<SetVariableActionSearchResult>(childBuilder, "SetVariableAction", setVariableAction, GetActionMainParentId()));
+                    break;
+                case ToastAction toastAction:
+                    RenderSearchProperty(builder, 43, childBuilder => RenderActionSearchResult<ToastActionSearchResult>(childBuilder, "ToastAction", toastAction, GetActionMainParentId()));
+                    break;
+                case WhileLoopAction whileLoopAction:
+                    RenderSearchProperty(builder, 44, childBuilder => RenderActionSearchResult<WhileLoopActionSearchResult>(childBuilder, "WhileLoopAction", whileLoopAction, GetActionMainParentId()));
                     break;
             }
             builder.CloseElement();
@@ -198,6 +249,57 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                     return;
                 case DataParserAction dataParserAction:
                     actionTitle = "DataParserAction";
+                    return;
+                case ConfirmAction:
+                    actionTitle = "ConfirmAction";
+                    return;
+                case AlertAction:
+                    actionTitle = "AlertAction";
+                    return;
+                case ConvertorAction:
+                    actionTitle = "ConvertorAction";
+                    return;
+                case DownloadAction:
+                    actionTitle = "DownloadAction";
+                    return;
+                case ExportAction:
+                    actionTitle = "ExportAction";
+                    return;
+                case IfAction:
+                    actionTitle = "IfAction";
+                    return;
+                case InputAction:
+                    actionTitle = "InputAction";
+                    return;
+                case LoadFileAction:
+                    actionTitle = "LoadFileAction";
+                    return;
+                case LoadingAction:
+                    actionTitle = "LoadingAction";
+                    return;
+                case LoopAction:
+                    actionTitle = "LoopAction";
+                    return;
+                case MethodCallerAction:
+                    actionTitle = "MethodCallerAction";
+                    return;
+                case NavigationAction:
+                    actionTitle = "NavigationAction";
+                    return;
+                case SaveFileAction:
+                    actionTitle = "SaveFileAction";
+                    return;
+                case SendMailAction:
+                    actionTitle = "SendMailAction";
+                    return;
+                case SetVariableAction:
+                    actionTitle = "SetVariableAction";
+                    return;
+                case ToastAction:
+                    actionTitle = "ToastAction";
+                    return;
+                case WhileLoopAction:
+                    actionTitle = "WhileLoopAction";
                     return;
                 default:
                     return;

@@ -92,8 +92,8 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
         }
 
         /// <summary>
-        /// Only the first entry of ActionVariableMetas decides, since the loop returns on its first
-        /// pass. A null or empty list returns false, and so does an empty SearchTerm.
+        /// True when any entry of ActionVariableMetas matches. A null or empty list returns false,
+        /// and so does an empty SearchTerm.
         /// </summary>
         private bool ShouldRenderComponent()
         {
@@ -107,8 +107,8 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                         // ComponentHasLink is called without a null check, so a parent must supply
                         // it whenever a match is possible.
                         ComponentHasLink(result);
+                        return true;
                     }
-                    return result;
                 }
             }
             return false;

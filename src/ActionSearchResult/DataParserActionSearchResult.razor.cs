@@ -88,13 +88,14 @@ public class DataParserActionSearchResult : SilverSolutionComponentBase
                 // as the action, so every match links to the action.
                 foreach (ParserParameter parseParameter in DataParserAction.ParseParameters)
                 {
-                    builder.OpenComponent<GenericL1SearchResultComponent>(22);
+                    builder.OpenComponent<ParseParameterSearchResult>(22);
                     builder.AddComponentParameter(23, "SearchTitleText", "Parse Parameter :");
                     builder.AddComponentParameter(24, "ComponentHasLink", new Action<bool>(variable => ComponentHasLink(variable)));
                     builder.AddComponentParameter(25, "IsAction", true);
                     builder.AddComponentParameter(26, "BaseEditModel", parseParameter);
                     builder.AddComponentParameter(27, "UrlSegments", UrlSegments);
                     builder.AddComponentParameter(28, "Depth", Depth);
+                    builder.AddComponentParameter(29, "ParserParameter", parseParameter);
                     builder.CloseComponent();
                 }
             }

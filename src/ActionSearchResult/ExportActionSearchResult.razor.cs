@@ -80,7 +80,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                     builder.AddComponentParameter(18, "HasParameter", hasParameter);
                     builder.AddComponentParameter(19, "IsAction", true);
                     builder.AddComponentParameter(20, "Parameters", ExportAction.TemplateParameters);
-                    builder.AddComponentParameter(21, "SearchTitleText", "CreateParameters:");
+                    builder.AddComponentParameter(21, "SearchTitleText", "TemplateParameters:");
                     builder.AddComponentParameter(22, "UrlSegments", UrlSegments);
                     builder.CloseComponent();
                 }

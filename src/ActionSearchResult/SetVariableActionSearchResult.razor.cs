@@ -145,7 +145,7 @@ public class SetVariableActionSearchResult : SilverSolutionComponentBase
                         builder.AddComponentParameter(24, "SetNumberVaribaleItem", numberItem);
                         builder.AddComponentParameter(25, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink(val)));
                         builder.AddComponentParameter(26, "IsVisible", IsVisible);
-                        builder.AddComponentParameter(27, "SearchTitleText", "Text Variable:");
+                        builder.AddComponentParameter(27, "SearchTitleText", "Number Variable:");
                         builder.AddComponentParameter(28, "UrlSegments", UrlSegments);
                         builder.AddComponentParameter(29, "Depth", Depth);
                         builder.CloseComponent();
@@ -155,7 +155,7 @@ public class SetVariableActionSearchResult : SilverSolutionComponentBase
                         builder.AddComponentParameter(31, "SetDateTimeVariableItem", dateTimeItem);
                         builder.AddComponentParameter(32, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink(val)));
                         builder.AddComponentParameter(33, "IsVisible", IsVisible);
-                        builder.AddComponentParameter(34, "SearchTitleText", "Text Variable:");
+                        builder.AddComponentParameter(34, "SearchTitleText", "DateTime Variable:");
                         builder.AddComponentParameter(35, "UrlSegments", UrlSegments);
                         builder.AddComponentParameter(36, "Depth", Depth);
                         builder.CloseComponent();
@@ -165,7 +165,7 @@ public class SetVariableActionSearchResult : SilverSolutionComponentBase
                         builder.AddComponentParameter(38, "SetBooleanVariableItem", booleanItem);
                         builder.AddComponentParameter(39, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink(val)));
                         builder.AddComponentParameter(40, "IsVisible", IsVisible);
-                        builder.AddComponentParameter(41, "SearchTitleText", "Text Variable:");
+                        builder.AddComponentParameter(41, "SearchTitleText", "Boolean Variable:");
                         builder.AddComponentParameter(42, "UrlSegments", UrlSegments);
                         builder.AddComponentParameter(43, "Depth", Depth);
                         builder.CloseComponent();

@@ -192,7 +192,8 @@ public class SetVariableOperatorListSearchResult : SilverSolutionComponentBase
 
     /// <summary>
     /// Chooses the first non-null list in this order: date-time, number, text, array. The test runs
-    /// over that list only. An empty or all-null set of lists returns false.
+    /// over that list only, and any matching operator counts. An empty or all-null set of lists returns
+    /// false.
     /// </summary>
     private bool ShouldRenderComponent()
     {
@@ -207,11 +208,8 @@ public class SetVariableOperatorListSearchResult : SilverSolutionComponentBase
                 if (hasMatches)
                 {
                     ComponentHasLink(hasMatches);
+                    return true;
                 }
-
-                // Returns inside the loop, so the result depends solely on the first operator in
-                // the chosen list.
-                return hasMatches;
             }
         }
         else if (SetNumberVariableOperators != null)
@@ -223,9 +221,8 @@ public class SetVariableOperatorListSearchResult : SilverSolutionComponentBase
                 if (hasMatches)
                 {
                     ComponentHasLink(hasMatches);
+                    return true;
                 }
-
-                return hasMatches;
             }
         }
         else if (SetTextVariableOperators != null)
@@ -237,9 +234,8 @@ public class SetVariableOperatorListSearchResult : SilverSolutionComponentBase
                 if (hasMatches)
                 {
                     ComponentHasLink(hasMatches);
+                    return true;
                 }
-
-                return hasMatches;
             }
         }
         else if (SetArrayVariableOperators != null)
@@ -251,9 +247,8 @@ public class SetVariableOperatorListSearchResult : SilverSolutionComponentBase
                 if (hasMatches)
                 {
                     ComponentHasLink(hasMatches);
+                    return true;
                 }
-
-                return hasMatches;
             }
         }
         

@@ -272,9 +272,8 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
         private bool LabelHasNavigation(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
 
-            // Reads prop.Label without a null test, so a property without a label throws during
-            // the search.
-            return uiSearchService.CheckModel<string>(prop.Label.NavigationUrl, SearchViewModel, SearchTerm, true);
+            // A property without a label has no navigation to match.
+            return uiSearchService.CheckModel<string>(prop.Label?.NavigationUrl, SearchViewModel, SearchTerm, true);
         }
 
 

@@ -106,8 +106,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
                 builder.CloseElement();
             }
 
-            // Filter children are given the same "Prechecks" URL segment as prechecks, so filter
-            // links open the prechecks page.
+            // Filter children get the "Filters" URL segment, so filter links open the filters page.
             if (IsFilter())
             {
                 builder.OpenElement(23, "div");
@@ -118,7 +117,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
                     builder.AddComponentParameter(26, "ComponentHasLink", new Action<bool>(val => BSEHasSecurity(val)));
                     builder.AddComponentParameter(27, "BaseEditModel", filter);
                     builder.AddComponentParameter(28, "SearchTitleText", "Filter:");
-                    builder.AddComponentParameter(29, "UrlSegments", UrlSegments.Concat(new[] { "Prechecks" }).ToArray());
+                    builder.AddComponentParameter(29, "UrlSegments", UrlSegments.Concat(new[] { "Filters" }).ToArray());
                     builder.AddComponentParameter(30, "Depth", Depth);
                     builder.CloseComponent();
                 }
