@@ -16,6 +16,8 @@ public class Program
     public static void Main(string[] args)
     {
         var builder = WebApplication.CreateBuilder(args);
+        // blazor.web.js is a static web asset of the build, served in every environment.
+        builder.WebHost.UseStaticWebAssets();
         var solution = JsonSerializer.Deserialize<SilverSolution>(File.ReadAllText(builder.Configuration["SolutionFile"]));
         AddServices(builder.Services, solution);
         builder.Services.AddRazorComponents().AddInteractiveServerComponents();
