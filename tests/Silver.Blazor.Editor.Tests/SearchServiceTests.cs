@@ -105,6 +105,9 @@ public class SearchServiceTests
         Assert.Equal("a1", main.ActionId);
         Assert.Equal("a3", Assert.Single(found).ActionId);
         Assert.Empty(service.SearchActionCustom(example, "Invoice"));
+        Assert.Empty(service.SearchActionCustom(example, "ordersaved", matchCase: true));
+        Assert.Single(service.SearchActionCustom(example, "ActionId:a3"));
+        Assert.Empty(service.SearchActionCustom(example, "Name:a3"));
     }
 
     [Fact]

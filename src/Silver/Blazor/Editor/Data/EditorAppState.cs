@@ -10,7 +10,7 @@ public interface IEditorAppState
 /// </summary>
 public class EditorAppState : IEditorAppState
 {
-    public List<Guid> SearchResults { get; } = new();
+    private readonly List<Guid> searchResults = new();
 
-    public void AddSearchResult(Guid componentId) => SearchResults.Add(componentId);
+    public void AddSearchResult(Guid componentId) => searchResults.Add(componentId);
 }
