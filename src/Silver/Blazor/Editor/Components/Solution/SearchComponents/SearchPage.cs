@@ -120,7 +120,7 @@ public class SearchPage : ComponentBase
     {
         builder.OpenRegion(sequence);
         builder.OpenComponent<TComponent>(0);
-        // A new search gets new result components, each with its own toggle state.
+        // Keyed by its model, each result component keeps its own toggle state.
         builder.SetKey(model);
         builder.AddComponentParameter(1, parameterName, model);
         builder.CloseComponent();
