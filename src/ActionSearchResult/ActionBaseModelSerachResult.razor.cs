@@ -50,10 +50,6 @@ public class ActionBaseModelSerachResult : SilverSolutionComponentBase
   private void RenderVariableMetas(RenderTreeBuilder builder, int sequence, List<ActionVariableMeta> variableMetas,
     string titleText)
   {
-    // A null ActionId becomes "" so the segment array holds no nulls. Action itself must be
-    // non-null or this and the cast above fail.
-    var actionId = Action.ActionId ?? "";
-
     builder.OpenRegion(sequence);
     builder.OpenComponent<ActionVariableMetaSearchResult>(0);
     builder.AddComponentParameter(1, "ActionVariableMetas", variableMetas);
@@ -61,8 +57,8 @@ public class ActionBaseModelSerachResult : SilverSolutionComponentBase
     builder.AddComponentParameter(3, "Depth", Depth);
     builder.AddComponentParameter(4, "IsAction", true);
     builder.AddComponentParameter(5, "SearchTitleText", titleText);
-    // The action id is passed twice as both URL segments, for example ["a1","a1"].
-    builder.AddComponentParameter(6, "UrlSegments", new[] { actionId, actionId });
+    // The same segments as the action's own values: its main action's id, then its own.
+    builder.AddComponentParameter(6, "UrlSegments", UrlSegments);
     builder.CloseComponent();
     builder.CloseRegion();
   }

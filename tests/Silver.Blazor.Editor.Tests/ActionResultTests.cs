@@ -65,6 +65,20 @@ public class ActionResultTests : BunitContext
     }
 
     [Fact]
+    public void A_nested_action_variable_links_under_its_main_action()
+    {
+        var solution = Solution("""
+            { "ID": 7, "Actions": [ { "$type": "UserAction", "Name": "Save", "ActionId": "aUser", "Action":
+              { "$type": "CreateEntityAction", "Name": "Create", "ActionId": "aCreate", "CreateParameters": { "Parameters": [] },
+                "OutgoingCascadedVariablesMeta": [ { "Name": "First" }, { "Name": "Created", "Value": "zetaaCreateCasc1V" } ] } } ] }
+            """);
+
+        var page = this.Search(solution, "aCreateCasc1V");
+
+        Assert.Contains(page.FindAll("a"), link => link.TextContent == "zetaaCreateCasc1V" && link.GetAttribute("href") == "/grapheditor/7/aUser/aCreate");
+    }
+
+    [Fact]
     public void A_parse_parameter_constraint_is_shown_under_a_data_parser_action()
     {
         var solution = Solution("""
