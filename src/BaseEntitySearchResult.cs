@@ -54,7 +54,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
             __builder.AddComponentParameter(16, "BaseEntityEditModel", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Silver.Models.EditModel.BaseEntityEditModel>(BaseEntityEditModel)));
             // The child reports through this callback whether it produced any link. Only then does
             // the toggle become visible.
-            __builder.AddComponentParameter(17, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+            __builder.AddComponentParameter(17, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
             __builder.AddComponentParameter(18, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(depth)));
             // Collapsing is done by the child from this flag; this panel has no hiding wrapper of
             // its own.
@@ -106,7 +106,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
             __builder.AddAttribute(18, "style", "margin-left:"+(depth*15).ToString()+"px;");
             __builder.OpenComponent<GenericL1SearchResultComponent>(19);
             // Any nested link reported here shows the collapse toggle in the header.
-            __builder.AddComponentParameter(20, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+            __builder.AddComponentParameter(20, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
             __builder.AddComponentParameter(21, "SearchTitleText", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Attributes:")));
             __builder.AddComponentParameter(22, "BaseEditModel", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Silver.Models.EditModel.IBaseEditModel>(BasementCallEditModel)));
             __builder.AddComponentParameter(23, "UrlSegments", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string[]>(new string[]{"BasementCalls",BasementCallEditModel.Name??""})));
@@ -158,7 +158,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
                 // Every nested panel writes to the same showToggle. The value left after rendering
                 // is the last one set, so a later panel reporting false can hide a toggle an
                 // earlier one enabled.
-                __builder2.AddComponentParameter(22, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+                __builder2.AddComponentParameter(22, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
                 __builder2.AddComponentParameter(23, "SearchTitleText", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Attribute")));
                 __builder2.AddComponentParameter(24, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(depth)));
                 __builder2.AddComponentParameter(25, "IsVisible", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(isVisible)));
@@ -169,7 +169,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
                 __builder2.OpenComponent<Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchResult.SBCSilverBusinessEntitySearchResult>(29);
                 __builder2.AddComponentParameter(30, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(depth)));
                 __builder2.AddComponentParameter(31, "IsVisible", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(isVisible)));
-                __builder2.AddComponentParameter(32, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+                __builder2.AddComponentParameter(32, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
                 __builder2.AddComponentParameter(33, "SearchTitleText", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Silver Business Entity:")));
                 __builder2.AddComponentParameter(34, "UrlSegments", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string[]>(new string[]{"BusinessControllers",SBC.Name??"","SilverBusinessEntity"})));
                 // SBC.SilverBusinessEntities is read with no null check, so it must be set.
@@ -178,7 +178,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(37, "\n                ");
                 __builder2.OpenComponent<Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchResult.SBCLinkedListSearchResult>(38);
-                __builder2.AddComponentParameter(39, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+                __builder2.AddComponentParameter(39, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
                 __builder2.AddComponentParameter(40, "SearchTitleText", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Linked List")));
                 __builder2.AddComponentParameter(41, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(depth)));
                 __builder2.AddComponentParameter(42, "IsVisible", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(isVisible)));
@@ -186,7 +186,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(44, "\n                ");
                 __builder2.OpenComponent<Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchResult.SBCSubcontrollerSearchResult>(45);
-                __builder2.AddComponentParameter(46, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+                __builder2.AddComponentParameter(46, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
                 __builder2.AddComponentParameter(47, "IsVisible", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(isVisible)));
                 __builder2.AddComponentParameter(48, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(depth)));
                 __builder2.AddComponentParameter(49, "SearchTitleText", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Subcontroller")));
@@ -195,7 +195,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(52, "\n                ");
                 __builder2.OpenComponent<Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchResult.SBCKanbanSearchResult>(53);
-                __builder2.AddComponentParameter(54, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+                __builder2.AddComponentParameter(54, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
                 __builder2.AddComponentParameter(55, "SearchTitleText", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Kanban")));
                 __builder2.AddComponentParameter(56, "SBC", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Silver.Models.EditModel.Controller.BusinessControllerEditModel>(SBC)));
                 __builder2.AddComponentParameter(57, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(1)));

@@ -48,7 +48,7 @@ if(CheckMatchAttribute()) {
             __builder.AddComponentParameter(17, "IsVisible", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(isVisible)));
             __builder.AddComponentParameter(18, "SearchTitleText", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Attribute")));
             __builder.AddComponentParameter(19, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(depth)));
-            __builder.AddComponentParameter(20, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+            __builder.AddComponentParameter(20, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
             // Example: entity "Customer" and list "Active" give segments
             // BusinessEntities/Customer/List/Active/Attributes.
             __builder.AddComponentParameter(21, "UrlSegments", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string[]>(new string[]{"BusinessEntities",BusinessEntityListEditModel.BusinessEntityName??"","List",BusinessEntityListEditModel.Name??"","Attributes"})));
@@ -61,7 +61,7 @@ if(CheckMatchWhere()) {
             __builder.AddComponentParameter(23, "BusinessEntityListEditModel", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Silver.Models.EditModel.BusinessEnitytList.BusinessEntityListEditModel>(BusinessEntityListEditModel)));
             __builder.AddComponentParameter(24, "IsAppend", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true)));
             __builder.AddComponentParameter(25, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(depth)));
-            __builder.AddComponentParameter(26, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+            __builder.AddComponentParameter(26, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
             // Cast throws if any Appends item is not an Append. Each render builds a fresh list.
             __builder.AddComponentParameter(27, "Appends", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<Silver.Models.EditModel.Append>>(System.Linq.Enumerable.ToList<Silver.Models.EditModel.Append>(System.Linq.Enumerable.Cast<Silver.Models.EditModel.Append>(BusinessEntityListEditModel.Domain.OleDB.QueryExtensions.Where.Appends)))));
             __builder.AddComponentParameter(28, "IsVisible", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(isVisible)));
@@ -76,7 +76,7 @@ if(CheckMatchOrderBy()) {
             __builder.AddComponentParameter(32, "BusinessEntityListEditModel", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Silver.Models.EditModel.BusinessEnitytList.BusinessEntityListEditModel>(BusinessEntityListEditModel)));
             __builder.AddComponentParameter(33, "IsAppend", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true)));
             __builder.AddComponentParameter(34, "Depth", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<int>(depth)));
-            __builder.AddComponentParameter(35, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => showToggle = val)));
+            __builder.AddComponentParameter(35, "ComponentHasLink", (System.Object)((System.Action<bool>)((bool val) => SetAndRender(ref showToggle, val))));
             __builder.AddComponentParameter(36, "Appends", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<Silver.Models.EditModel.Append>>(System.Linq.Enumerable.ToList<Silver.Models.EditModel.Append>(System.Linq.Enumerable.Cast<Silver.Models.EditModel.Append>(BusinessEntityListEditModel.Domain.OleDB.QueryExtensions.OrderBy.Appends)))));
             __builder.AddComponentParameter(37, "IsVisible", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(isVisible)));
             __builder.AddComponentParameter(38, "SearchTitleText", (System.Object)(Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>("Query OrderBy:")));

@@ -86,7 +86,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
                 childBuilder.OpenComponent<BSEAttributeSearchResult>(21);
                 // Every section writes to the same showToggle flag, so the last callback that runs
                 // decides whether the fold icon shows.
-                childBuilder.AddComponentParameter(22, "ComponentHasLink", new Action<bool>(val => showToggle = val));
+                childBuilder.AddComponentParameter(22, "ComponentHasLink", new Action<bool>(val => SetAndRender(ref showToggle, val)));
                 childBuilder.AddComponentParameter(23, "Depth", depth);
                 childBuilder.AddComponentParameter(24, "IsVisible", isVisible);
                 childBuilder.AddComponentParameter(25, "SearchTitleText", "Attributes & Composition:");
@@ -96,7 +96,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
                 childBuilder.CloseComponent();
                 childBuilder.AddMarkupContent(27, "\n                ");
                 childBuilder.OpenComponent<BSEPropertiesSearchResult>(28);
-                childBuilder.AddComponentParameter(29, "BSEHasProperty", new Action<bool>(val => showToggle = val));
+                childBuilder.AddComponentParameter(29, "BSEHasProperty", new Action<bool>(val => SetAndRender(ref showToggle, val)));
                 childBuilder.AddComponentParameter(30, "Depth", depth);
                 childBuilder.AddComponentParameter(31, "IsVisible", isVisible);
                 childBuilder.AddComponentParameter(32, "SearchTitleText", "Properties:");
@@ -107,7 +107,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
                 childBuilder.AddComponentParameter(36, "Depth", depth);
                 childBuilder.AddComponentParameter(37, "IsVisible", isVisible);
                 childBuilder.AddComponentParameter(38, "SearchTitleText", "Security:");
-                childBuilder.AddComponentParameter(39, "BSEHasSecurity", new Action<bool>(val => showToggle = val));
+                childBuilder.AddComponentParameter(39, "BSEHasSecurity", new Action<bool>(val => SetAndRender(ref showToggle, val)));
                 childBuilder.AddComponentParameter(40, "UrlSegments", new string[] { "BusinessEntities", BusinessEntityEditModel.Name ?? "", "Security" });
                 childBuilder.CloseComponent();
             }));

@@ -85,9 +85,9 @@ public class LookupSearchResult : SilverSolutionComponentBase
             childBuilder.OpenComponent<LookupPropertiesSearchResult>(21);
             childBuilder.AddComponentParameter(22, "Depth", depth);
             childBuilder.AddComponentParameter(23, "IsVisible", isVisible);
-            // The child sets showToggle through this callback. Assigning a field does not
-            // re-render this component, so the icon appears on its next render.
-            childBuilder.AddComponentParameter(24, "ComponentHasLink", new Action<bool>(val => showToggle = val));
+            // The child sets showToggle through this callback, which renders this component
+            // again when the flag changes, so the icon appears at once.
+            childBuilder.AddComponentParameter(24, "ComponentHasLink", new Action<bool>(val => SetAndRender(ref showToggle, val)));
             childBuilder.AddComponentParameter(25, "LookUpEditModel", LookUpEditModel);
             childBuilder.AddComponentParameter(26, "SearchTitleText", "Properties:");
             // A null lookup name becomes an empty segment, so the array always holds three

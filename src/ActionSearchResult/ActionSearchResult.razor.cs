@@ -184,7 +184,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             builder.OpenComponent<TComponent>(0);
             // The child calls this to report whether it has a link. The toggle icon stays
             // invisible until then, but it still takes up space so the titles line up.
-            builder.AddComponentParameter(1, "ComponentHasLink", new System.Action<bool>(val => showToggle = val));
+            builder.AddComponentParameter(1, "ComponentHasLink", new System.Action<bool>(val => SetAndRender(ref showToggle, val)));
             // The fragment runs when the cascading value renders its content, so it reads the
             // field as it is then, which is 1 here.
             builder.AddComponentParameter(2, "Depth", depth);

@@ -103,8 +103,8 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchRes
         {
             if (SBE != null && SilverBe != null)
             {
-                // Only SBE and SilverBe decide whether the panel appears; a match found only in
-                // the main list does not make it render.
+                // Only SBE and SilverBe decide whether the panel appears; SilverBe is walked with
+                // its nested models, so a match found only in the main list makes it render too.
                 var result = !string.IsNullOrEmpty(SearchTerm) && (uiSearchService.CheckModel(SBE, SearchViewModel, SearchTerm, true) || uiSearchService.CheckModel(SilverBe, SearchViewModel, SearchTerm, true));
 
                 if (result)

@@ -62,7 +62,10 @@ public class SearchPageTests : BunitContext
     [Fact]
     public void The_toggle_collapses_and_expands_a_result()
     {
-        var page = this.Search(Example(), "OrderNumberInput");
+        var page = this.Search(Example(), "Order");
+        // A child reports its link after the header is drawn; every header then shows its toggle.
+        Assert.All(page.FindAll("div[style='cursor: pointer;']"), toggle => Assert.Contains("visible", toggle.ClassList));
+        page.Search("OrderNumberInput");
         string Details() => page.Find(".search-result > .search-property").ClassName;
 
         var toggle = page.Find(".search-result .visible");

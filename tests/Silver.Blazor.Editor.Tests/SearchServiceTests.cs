@@ -74,6 +74,17 @@ public class SearchServiceTests
     }
 
     [Fact]
+    public void Every_deep_search_compares_a_number_value()
+    {
+        var model = new { Name = "Retry", Count = 3 };
+        var actions = (ActionSearchService)Service<IActionSearchService>();
+
+        Assert.True(((SearchEditServiceDev)Service<ISearchEditService>()).SearchInDept(model, "3", false, false));
+        Assert.True(actions.SearchInDept(model, "3", false, false));
+        Assert.True(actions.ActionDeepSearch(model, "3", false, false));
+    }
+
+    [Fact]
     public void IsSearchMatch_honours_match_case_and_match_whole()
     {
         var service = Service<ISearchEditService>();

@@ -10,4 +10,16 @@ public class SilverSolutionComponentBase : ComponentBase
 {
     [CascadingParameter]
     public SilverSolution Solution { get; set; }
+
+    /// <summary>
+    /// A child reports a link while it renders, after this component has drawn its header, so a
+    /// change of the flag renders this component again.
+    /// </summary>
+    protected void SetAndRender(ref bool flag, bool value)
+    {
+        if (flag == value)
+            return;
+        flag = value;
+        StateHasChanged();
+    }
 }

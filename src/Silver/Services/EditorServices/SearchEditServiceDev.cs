@@ -186,10 +186,9 @@ namespace Silver.Services.EditorServices
                     else
                     {
 
-                        // pType is the type of the PropertyInfo object, not the type of the value.
-                        // A property value therefore reaches the string comparison only when the
-                        // property is declared as a string.
-                        var pType = property.GetType();
+                        // pType is the type of the value, so numbers, booleans, enums and dates
+                        // reach the comparison while nested models are walked.
+                        var pType = value.GetType();
                         if (pType.IsClass && property.PropertyType != typeof(string))
                         {
                             if (SearchInDept(value, searchTerm, matchCase, matchWhole))

@@ -122,7 +122,7 @@ namespace Silver.Blazor.Editor.Services
                     }
                     else
                     {
-                        Type itemValueTypePropety = item.GetType();
+                        Type itemValueTypePropety = itemValue.GetType();
                         if (itemValueTypePropety.IsClass && item.PropertyType != typeof(string))
                         {
                             var result = SearchInDept(itemValue, searchTerm, matchCase, matchWhole);
@@ -245,7 +245,7 @@ namespace Silver.Blazor.Editor.Services
                     }
                     else
                     {
-                        Type itemValueTypePropety = item.GetType();
+                        Type itemValueTypePropety = itemValue.GetType();
                         if (itemValueTypePropety.IsClass && item.PropertyType != typeof(string))
                         {
                             var result = ActionDeepSearch(itemValue, searchTerm, matchCase, matchWhole);

@@ -30,7 +30,6 @@ public class SearchPage : ComponentBase
     private string searchedTerm;
     private List<IBaseEditModel> results = new();
     private List<IAction> actions = new();
-    private bool renderAgain;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -158,18 +157,5 @@ public class SearchPage : ComponentBase
             : searchService.SearchCustom(solution, searchedTerm, options.MatchCase, options.MatchWhole, options.IncludeBase, options.IncludeBusiness, options.IncludeController, options.IncludeLookup, options.IncludeBasement)).ToList();
         foreach (IAction action in actionSearchService.SearchActionCustom(solution, searchedTerm, options.MatchCase, options.MatchWhole))
             actionSearchService.GetSearchedAction(action, ref actions, searchedTerm, options.MatchCase, options.MatchWhole);
-        renderAgain = true;
-    }
-
-    /// <summary>
-    /// A child reports a match only by setting its parent's field while it renders, so the headers
-    /// show their toggles on the render after the results first appear.
-    /// </summary>
-    protected override void OnAfterRender(bool firstRender)
-    {
-        if (!renderAgain)
-            return;
-        renderAgain = false;
-        StateHasChanged();
     }
 }
