@@ -73,7 +73,7 @@ public class ParseParameterSearchResult : SilverSolutionComponentBase
         // Each child receives a wrapper lambda, so a null ComponentHasLink only throws when a
         // child invokes it.
         builder.AddComponentParameter(8, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));
-        builder.AddComponentParameter(9, "BaseEditModel", (IBaseEditModel)ParserParameter);
+        builder.AddComponentParameter(9, "BaseEditModel", ParserParameter);
         builder.AddComponentParameter(10, "UrlSegments", UrlSegments);
         // IsAction is always true here, whatever value this component was given.
         builder.AddComponentParameter(11, "IsAction", true);
@@ -93,7 +93,7 @@ public class ParseParameterSearchResult : SilverSolutionComponentBase
         builder.AddMarkupContent(20, "\n        ");
 
         builder.OpenComponent<OrConstraintsSearchResult>(21);
-        builder.AddComponentParameter(22, "BaseEditModel", (IBaseEditModel)ParserParameter);
+        builder.AddComponentParameter(22, "BaseEditModel", ParserParameter);
         // OrConstraint must not be null, or ToList throws during render.
         builder.AddComponentParameter(23, "OrConstraints", ParserParameter.OrConstraint.ToList());
         builder.AddComponentParameter(24, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));

@@ -60,7 +60,7 @@ public class SilverParameterSearchResult : SilverSolutionComponentBase
             builder.AddComponentParameter(sequence + 1, "SearchTitleText", property.Name);
             builder.AddComponentParameter(sequence + 2, "ComponentHasLink", new Action<bool>(variable => ComponentHasLink.Invoke(variable)));
             builder.AddComponentParameter(sequence + 3, "IsAction", IsAction);
-            builder.AddComponentParameter(sequence + 4, "BaseEditModel", (Silver.Models.EditModel.IBaseEditModel)parameter);
+            builder.AddComponentParameter(sequence + 4, "BaseEditModel", parameter);
             builder.AddComponentParameter(sequence + 5, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(sequence + 6, "Depth", Depth);
             builder.CloseComponent();

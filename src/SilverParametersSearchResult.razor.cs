@@ -62,7 +62,7 @@ public class SilverParametersSearchResult : SilverSolutionComponentBase
             builder.OpenComponent<GenericL1SearchResultComponent>(9);
             builder.AddComponentParameter(10, "ComponentHasLink", new Action<bool>(variable => ComponentHasLink.Invoke(variable)));
             builder.AddComponentParameter(11, "IsAction", IsAction);
-            builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)parameter);
+            builder.AddComponentParameter(12, "BaseEditModel", parameter);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.CloseComponent();

@@ -72,7 +72,7 @@ public class WhereConstraintsSearchResult : SilverSolutionComponentBase
         foreach (ConstraintEditModel constraint in Constraints.Constraint)
         {
             builder.OpenComponent<SilverParameterSearchResult>(7);
-            builder.AddComponentParameter(8, "BaseEditModel", (Silver.Models.EditModel.IBaseEditModel)constraint);
+            builder.AddComponentParameter(8, "BaseEditModel", constraint);
             builder.AddComponentParameter(9, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(10, "ComponentHasLink", new Action<bool>(variable => ComponentHasLink.Invoke(variable)));
             builder.AddComponentParameter(11, "Depth", Depth);
@@ -81,7 +81,7 @@ public class WhereConstraintsSearchResult : SilverSolutionComponentBase
 
             builder.OpenComponent<GenericL1SearchResultComponent>(13);
             builder.AddComponentParameter(14, "ComponentHasLink", new Action<bool>(variable => ComponentHasLink.Invoke(variable)));
-            builder.AddComponentParameter(15, "BaseEditModel", (Silver.Models.EditModel.IBaseEditModel)constraint);
+            builder.AddComponentParameter(15, "BaseEditModel", constraint);
             builder.AddComponentParameter(16, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(17, "Depth", Depth);
             builder.AddComponentParameter(18, "IsAction", IsAction);

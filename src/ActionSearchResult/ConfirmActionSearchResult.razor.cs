@@ -80,9 +80,8 @@ public class ConfirmActionSearchResult : SilverSolutionComponentBase
             builder.AddMarkupContent(16, "\n            ");
 
             builder.OpenComponent<ButtonStyleSearchResultComponent>(17);
-            // The confirm button style is read through AlertAction, so ConfirmAction has to be an
-            // AlertAction here, or the cast throws.
-            builder.AddComponentParameter(18, "ButtonStyle", ((AlertAction)ConfirmAction).ConfirmButtonStyle);
+            // The confirm button style is the one ConfirmAction inherits from AlertAction.
+            builder.AddComponentParameter(18, "ButtonStyle", ConfirmAction.ConfirmButtonStyle);
             builder.AddComponentParameter(19, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
             builder.AddComponentParameter(20, "Depth", Depth);
             builder.AddComponentParameter(21, "IsVisible", IsVisible);

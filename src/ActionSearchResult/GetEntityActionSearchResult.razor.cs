@@ -79,7 +79,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             // Wrapped in a new lambda so the nested component always calls the current
             // ComponentHasLink, even if the parameter is replaced later.
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "Action", (IAction)GetEntityAction);
+            builder.AddComponentParameter(12, "Action", GetEntityAction);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.CloseComponent();
@@ -88,7 +88,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             if (GetEntityAction.TargetIdentifier != null)
             {
                 builder.OpenComponent<SilverParameterSearchResult>(15);
-                builder.AddComponentParameter(16, "BaseEditModel", (IBaseEditModel)GetEntityAction);
+                builder.AddComponentParameter(16, "BaseEditModel", GetEntityAction);
                 builder.AddComponentParameter(17, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                 builder.AddComponentParameter(18, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(19, "IsAction", true);
@@ -97,7 +97,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             }
 
             builder.OpenComponent<WhereConstraintsSearchResult>(21);
-            builder.AddComponentParameter(22, "BaseEditModel", (IBaseEditModel)GetEntityAction);
+            builder.AddComponentParameter(22, "BaseEditModel", GetEntityAction);
             builder.AddComponentParameter(23, "Constraints", GetEntityAction.WhereConstraints);
             builder.AddComponentParameter(24, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
             builder.AddComponentParameter(25, "Depth", Depth);

@@ -74,7 +74,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             // The lambda reads ComponentHasLink at call time, so a replaced callback still
             // receives later reports.
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "Action", (IAction)GetEntityListAction);
+            builder.AddComponentParameter(12, "Action", GetEntityListAction);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.CloseComponent();
@@ -83,7 +83,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             // Unlike a single-entity fetch, there is no target-identifier block, so the sequence
             // numbers here continue directly after the action summary.
             builder.OpenComponent<WhereConstraintsSearchResult>(16);
-            builder.AddComponentParameter(17, "BaseEditModel", (IBaseEditModel)GetEntityListAction);
+            builder.AddComponentParameter(17, "BaseEditModel", GetEntityListAction);
             builder.AddComponentParameter(18, "Constraints", GetEntityListAction.WhereConstraints);
             builder.AddComponentParameter(19, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
             builder.AddComponentParameter(20, "Depth", Depth);

@@ -73,7 +73,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             // entity fetches.
             builder.OpenComponent<GenericL1SearchResultComponent>(10);
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)GetLookupAction);
+            builder.AddComponentParameter(12, "BaseEditModel", GetLookupAction);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "IsAction", true);
             builder.AddComponentParameter(15, "Depth", Depth);
@@ -81,7 +81,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             builder.AddMarkupContent(16, "\n\n            ");
 
             builder.OpenComponent<WhereConstraintsSearchResult>(17);
-            builder.AddComponentParameter(18, "BaseEditModel", (IBaseEditModel)GetLookupAction);
+            builder.AddComponentParameter(18, "BaseEditModel", GetLookupAction);
             // A lookup's constraints come from Constraints, not WhereConstraints, but they are
             // shown under the same title.
             builder.AddComponentParameter(19, "Constraints", GetLookupAction.Constraints);

@@ -71,7 +71,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
 
             builder.OpenComponent<GenericL1SearchResultComponent>(10);
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)IfAction);
+            builder.AddComponentParameter(12, "BaseEditModel", IfAction);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.AddComponentParameter(15, "IsAction", true);
@@ -79,7 +79,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             builder.AddMarkupContent(16, "\n            ");
 
             builder.OpenComponent<OrConstraintsSearchResult>(17);
-            builder.AddComponentParameter(18, "BaseEditModel", (IBaseEditModel)IfAction);
+            builder.AddComponentParameter(18, "BaseEditModel", IfAction);
             // The OR constraints are copied into a new list on every render; OrConstraint must not
             // be null, or ToList throws.
             builder.AddComponentParameter(19, "OrConstraints", IfAction.OrConstraint.ToList());

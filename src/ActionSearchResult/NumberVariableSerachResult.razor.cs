@@ -63,9 +63,9 @@ public class NumberVariableSerachResult : SilverSolutionComponentBase
         builder.OpenComponent<GenericL1SearchResultComponent>(10);
         builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(hasLink => ComponentHasLink(hasLink)));
         // The item is not passed as a BaseEditModel, so it goes in through IsBaseEditModel false
-        // with the item boxed as ObjectModel.
+        // with the item as ObjectModel.
         builder.AddComponentParameter(12, "IsBaseEditModel", false);
-        builder.AddComponentParameter(13, "ObjectModel", (object)SetNumberVaribaleItem);
+        builder.AddComponentParameter(13, "ObjectModel", SetNumberVaribaleItem);
         builder.AddComponentParameter(14, "UrlSegments", UrlSegments);
         builder.AddComponentParameter(15, "IsAction", true);
         builder.AddComponentParameter(16, "Depth", Depth);
@@ -78,7 +78,7 @@ public class NumberVariableSerachResult : SilverSolutionComponentBase
         builder.OpenComponent<SilverParameterSearchResult>(18);
         builder.AddComponentParameter(19, "ComponentHasLink", new Action<bool>(hasLink => ComponentHasLink(hasLink)));
         builder.AddComponentParameter(20, "IsBaseEditModel", false);
-        builder.AddComponentParameter(21, "ObjectModel", (object)SetNumberVaribaleItem);
+        builder.AddComponentParameter(21, "ObjectModel", SetNumberVaribaleItem);
         builder.AddComponentParameter(22, "UrlSegments", UrlSegments);
         builder.AddComponentParameter(23, "IsAction", true);
         builder.AddComponentParameter(24, "Depth", Depth);

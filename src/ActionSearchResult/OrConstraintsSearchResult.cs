@@ -53,7 +53,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                         foreach (var constraint in andConstraint.Constraint)
                         {
                             builder.OpenComponent<SilverParameterSearchResult>(6);
-                            builder.AddComponentParameter(7, "BaseEditModel", (IBaseEditModel)constraint);
+                            builder.AddComponentParameter(7, "BaseEditModel", constraint);
                             builder.AddComponentParameter(8, "UrlSegments", UrlSegments);
                             // The lambda reads ComponentHasLink when the child calls it, so the
                             // child always reaches the delegate that is current at that moment.
@@ -64,7 +64,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
 
                             builder.OpenComponent<GenericL1SearchResultComponent>(12);
                             builder.AddComponentParameter(13, "ComponentHasLink", new Action<bool>((bool variable) => ComponentHasLink.Invoke(variable)));
-                            builder.AddComponentParameter(14, "BaseEditModel", (IBaseEditModel)constraint);
+                            builder.AddComponentParameter(14, "BaseEditModel", constraint);
                             builder.AddComponentParameter(15, "UrlSegments", UrlSegments);
                             builder.AddComponentParameter(16, "Depth", Depth);
                             builder.AddComponentParameter(17, "IsAction", IsAction);

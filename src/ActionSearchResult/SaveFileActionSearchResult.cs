@@ -49,14 +49,14 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
 
                 builder.OpenComponent<GenericL1SearchResultComponent>(9);
                 builder.AddComponentParameter(10, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));
-                builder.AddComponentParameter(11, "BaseEditModel", (IBaseEditModel)SaveFileAction);
+                builder.AddComponentParameter(11, "BaseEditModel", SaveFileAction);
                 builder.AddComponentParameter(12, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(13, "Depth", Depth);
                 builder.AddComponentParameter(14, "IsAction", true);
                 builder.CloseComponent();
 
                 builder.OpenComponent<SilverParameterSearchResult>(15);
-                builder.AddComponentParameter(16, "BaseEditModel", (IBaseEditModel)SaveFileAction);
+                builder.AddComponentParameter(16, "BaseEditModel", SaveFileAction);
                 builder.AddComponentParameter(17, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));
                 builder.AddComponentParameter(18, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(19, "IsAction", true);

@@ -51,14 +51,14 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
 
                 builder.OpenComponent<GenericL1SearchResultComponent>(9);
                 builder.AddComponentParameter(10, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));
-                builder.AddComponentParameter(11, "BaseEditModel", (IBaseEditModel)SendMailAction);
+                builder.AddComponentParameter(11, "BaseEditModel", SendMailAction);
                 builder.AddComponentParameter(12, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(13, "IsAction", true);
                 builder.AddComponentParameter(14, "Depth", Depth);
                 builder.CloseComponent();
 
                 builder.OpenComponent<SilverParameterSearchResult>(15);
-                builder.AddComponentParameter(16, "BaseEditModel", (IBaseEditModel)SendMailAction);
+                builder.AddComponentParameter(16, "BaseEditModel", SendMailAction);
                 builder.AddComponentParameter(17, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));
                 builder.AddComponentParameter(18, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(19, "IsAction", true);
@@ -112,7 +112,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                         // Attachments are not edit models, so they are passed as a plain
                         // ObjectModel with IsBaseEditModel false.
                         builder.AddComponentParameter(47, "IsBaseEditModel", false);
-                        builder.AddComponentParameter(48, "ObjectModel", (object)mailattachmentmeta);
+                        builder.AddComponentParameter(48, "ObjectModel", mailattachmentmeta);
                         builder.AddComponentParameter(49, "UrlSegments", UrlSegments);
                         builder.AddComponentParameter(50, "IsAction", true);
                         builder.AddComponentParameter(51, "Depth", Depth);
@@ -120,7 +120,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
 
                         builder.OpenComponent<SilverParameterSearchResult>(52);
                         builder.AddComponentParameter(53, "IsBaseEditModel", false);
-                        builder.AddComponentParameter(54, "ObjectModel", (object)mailattachmentmeta);
+                        builder.AddComponentParameter(54, "ObjectModel", mailattachmentmeta);
                         builder.AddComponentParameter(55, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));
                         builder.AddComponentParameter(56, "UrlSegments", UrlSegments);
                         builder.AddComponentParameter(57, "IsAction", true);

@@ -50,7 +50,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                 // same ComponentHasLink.
                 builder.AddComponentParameter(11, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink.Invoke(val)));
                 builder.AddComponentParameter(12, "IsBaseEditModel", false);
-                builder.AddComponentParameter(13, "ObjectModel", (object)SetTextVariableItem);
+                builder.AddComponentParameter(13, "ObjectModel", SetTextVariableItem);
                 builder.AddComponentParameter(14, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(15, "IsAction", true);
                 builder.AddComponentParameter(16, "Depth", Depth);
@@ -60,7 +60,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                 builder.OpenComponent<SilverParameterSearchResult>(18);
                 builder.AddComponentParameter(19, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink.Invoke(val)));
                 builder.AddComponentParameter(20, "IsBaseEditModel", false);
-                builder.AddComponentParameter(21, "ObjectModel", (object)SetTextVariableItem);
+                builder.AddComponentParameter(21, "ObjectModel", SetTextVariableItem);
                 builder.AddComponentParameter(22, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(23, "IsAction", true);
                 builder.AddComponentParameter(24, "Depth", Depth);

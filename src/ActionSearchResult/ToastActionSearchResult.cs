@@ -49,7 +49,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                 builder.AddComponentParameter(11, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink.Invoke(val)));
                 // The action is passed as IBaseEditModel here, unlike the text-variable panel,
                 // which passes it as ObjectModel.
-                builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)ToastAction);
+                builder.AddComponentParameter(12, "BaseEditModel", ToastAction);
                 builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(14, "Depth", Depth);
                 builder.AddComponentParameter(15, "IsAction", true);
@@ -57,7 +57,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
 
                 builder.AddMarkupContent(16, "\n            ");
                 builder.OpenComponent<SilverParameterSearchResult>(17);
-                builder.AddComponentParameter(18, "BaseEditModel", (IBaseEditModel)ToastAction);
+                builder.AddComponentParameter(18, "BaseEditModel", ToastAction);
                 builder.AddComponentParameter(19, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink.Invoke(val)));
                 builder.AddComponentParameter(20, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(21, "IsAction", true);

@@ -47,7 +47,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
 
                 builder.OpenComponent<ActionBaseModelSerachResult>(10);
                 builder.AddComponentParameter(11, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink.Invoke(val)));
-                builder.AddComponentParameter(12, "Action", (IAction)UpdateEntityAction);
+                builder.AddComponentParameter(12, "Action", UpdateEntityAction);
                 builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(14, "Depth", Depth);
                 builder.CloseComponent();
@@ -57,7 +57,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                 if (UpdateEntityAction.TargetIdentifier is not null)
                 {
                     builder.OpenComponent<SilverParameterSearchResult>(15);
-                    builder.AddComponentParameter(16, "BaseEditModel", (IBaseEditModel)UpdateEntityAction);
+                    builder.AddComponentParameter(16, "BaseEditModel", UpdateEntityAction);
                     builder.AddComponentParameter(17, "ComponentHasLink", (Action<bool>)(val => ComponentHasLink.Invoke(val)));
                     builder.AddComponentParameter(18, "UrlSegments", UrlSegments);
                     builder.AddComponentParameter(19, "IsAction", true);

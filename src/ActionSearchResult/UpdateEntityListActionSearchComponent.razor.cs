@@ -78,13 +78,13 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             // Each child reports its own matches through this callback, which forwards to the
             // parent so the parent learns that something below has a link.
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "Action", (IAction)UpdateEntityListAction);
+            builder.AddComponentParameter(12, "Action", UpdateEntityListAction);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.CloseComponent();
 
             builder.OpenComponent<WhereConstraintsSearchResult>(16);
-            builder.AddComponentParameter(17, "BaseEditModel", (IBaseEditModel)UpdateEntityListAction);
+            builder.AddComponentParameter(17, "BaseEditModel", UpdateEntityListAction);
             builder.AddComponentParameter(18, "Constraints", UpdateEntityListAction.WhereConstraints);
             builder.AddComponentParameter(19, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
             builder.AddComponentParameter(20, "Depth", Depth);

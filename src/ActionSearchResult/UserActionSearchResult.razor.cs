@@ -78,7 +78,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             // Every nested result reports matches through the same parent callback, so a match
             // anywhere in the action marks the parent as having a link.
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "Action", (IAction)UserAction);
+            builder.AddComponentParameter(12, "Action", UserAction);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.CloseComponent();
@@ -88,7 +88,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             if (UserAction.DisplayLabel != null)
             {
                 builder.OpenComponent<SilverParameterSearchResult>(15);
-                builder.AddComponentParameter(16, "BaseEditModel", (IBaseEditModel)UserAction);
+                builder.AddComponentParameter(16, "BaseEditModel", UserAction);
                 builder.AddComponentParameter(17, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                 builder.AddComponentParameter(18, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(19, "IsAction", true);
@@ -111,7 +111,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             // Visibility and enable constraints use the same result component twice, told apart
             // only by the constraint list and the title they are given.
             builder.OpenComponent<WhereConstraintsSearchResult>(30);
-            builder.AddComponentParameter(31, "BaseEditModel", (IBaseEditModel)UserAction);
+            builder.AddComponentParameter(31, "BaseEditModel", UserAction);
             builder.AddComponentParameter(32, "Constraints", UserAction.VisibleConstraints);
             builder.AddComponentParameter(33, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
             builder.AddComponentParameter(34, "Depth", Depth);
@@ -121,7 +121,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             builder.CloseComponent();
 
             builder.OpenComponent<WhereConstraintsSearchResult>(39);
-            builder.AddComponentParameter(40, "BaseEditModel", (IBaseEditModel)UserAction);
+            builder.AddComponentParameter(40, "BaseEditModel", UserAction);
             builder.AddComponentParameter(41, "Constraints", UserAction.EnableConstraints);
             builder.AddComponentParameter(42, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
             builder.AddComponentParameter(43, "Depth", Depth);

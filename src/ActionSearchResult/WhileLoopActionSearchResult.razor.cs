@@ -76,14 +76,14 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
             // so that child builds its links as it does for an action.
             builder.OpenComponent<GenericL1SearchResultComponent>(10);
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)WhileLoopAction);
+            builder.AddComponentParameter(12, "BaseEditModel", WhileLoopAction);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.AddComponentParameter(15, "IsAction", true);
             builder.CloseComponent();
 
             builder.OpenComponent<OrConstraintsSearchResult>(17);
-            builder.AddComponentParameter(18, "BaseEditModel", (IBaseEditModel)WhileLoopAction);
+            builder.AddComponentParameter(18, "BaseEditModel", WhileLoopAction);
             // ToList copies the conditions so the child gets a list. OrConstraint must not be null
             // here, or rendering throws.
             builder.AddComponentParameter(19, "OrConstraints", WhileLoopAction.OrConstraint.ToList());

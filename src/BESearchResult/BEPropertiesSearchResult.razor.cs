@@ -78,15 +78,15 @@ public class BEPropertiesSearchResult : SilverSolutionComponentBase
       builder.AddAttribute(17, "class", "search-group");
 
       if (PropertyHasSearchValue(property))
-        RenderNestedResult(builder, 18, (IBaseEditModel)property, "Attribute:",
+        RenderNestedResult(builder, 18, property, "Attribute:",
           new[] { "BaseEntities", entityName, "Properties", propertyName, "Attributes" });
 
       if (PropertyLabelHasSearchValue(property))
-        RenderNestedResult(builder, 19, (IBaseEditModel)property.Label, "Label:",
+        RenderNestedResult(builder, 19, property.Label, "Label:",
           new[] { "BaseEntities", entityName, "Properties", propertyName, "Label" });
 
       if (PropertyInputSearchValue(property))
-        RenderNestedResult(builder, 20, (IBaseEditModel)property.Input, "Input:",
+        RenderNestedResult(builder, 20, property.Input, "Input:",
           new[] { "BaseEntities", entityName, "Properties", propertyName, "Input" });
 
       builder.CloseElement();

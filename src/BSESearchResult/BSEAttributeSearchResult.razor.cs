@@ -104,7 +104,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
             builder.OpenComponent<GenericL1SearchResultComponent>(10);
             // Wraps the parent callback so nested matches bubble up to the same parent.
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)BSE);
+            builder.AddComponentParameter(12, "BaseEditModel", BSE);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.CloseComponent();

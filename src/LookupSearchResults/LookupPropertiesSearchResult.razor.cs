@@ -109,7 +109,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.LookupSearch
             // Child matches are forwarded to this component's own parent callback, so a hit
             // anywhere below also marks the parent as having a link.
             builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-            builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)LookUpEditModel);
+            builder.AddComponentParameter(12, "BaseEditModel", LookUpEditModel);
             builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
             builder.AddComponentParameter(14, "Depth", Depth);
             builder.CloseComponent();

@@ -67,7 +67,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchRes
                 // The callback is wrapped in a new lambda on every render, so the child always
                 // calls whatever ComponentHasLink is current.
                 builder.AddComponentParameter(11, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
-                builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)SBC);
+                builder.AddComponentParameter(12, "BaseEditModel", SBC);
                 builder.AddComponentParameter(13, "UrlSegments", UrlSegments);
                 builder.AddComponentParameter(14, "Depth", Depth);
                 builder.CloseComponent();

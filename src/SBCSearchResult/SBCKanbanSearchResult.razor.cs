@@ -66,7 +66,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchRes
                 builder.AddComponentParameter(11, "UrlSegments", UrlSegments);
                 // SBC.Kanban is known to be non-null here, because ShouldRenderComponent requires
                 // it before anything renders.
-                builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)SBC.Kanban);
+                builder.AddComponentParameter(12, "BaseEditModel", SBC.Kanban);
                 builder.AddComponentParameter(13, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                 builder.AddComponentParameter(14, "SearchTitleText", "Kanban Settings:");
                 builder.AddComponentParameter(15, "Depth", Depth);
@@ -82,7 +82,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchRes
                         // matches.
                         builder.OpenComponent<GenericL1SearchResultComponent>(16);
                         builder.AddComponentParameter(17, "UrlSegments", UrlSegments);
-                        builder.AddComponentParameter(18, "BaseEditModel", (IBaseEditModel)column);
+                        builder.AddComponentParameter(18, "BaseEditModel", column);
                         builder.AddComponentParameter(19, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                         builder.AddComponentParameter(20, "SearchTitleText", "Kanban Column:");
                         builder.AddComponentParameter(21, "Depth", Depth);

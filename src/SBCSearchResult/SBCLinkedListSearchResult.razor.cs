@@ -73,7 +73,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchRes
                     // {"BusinessControllers","Orders"} for a list named "Open" give
                     // {"BusinessControllers","Orders","Open"}.
                     builder.AddComponentParameter(11, "UrlSegments", UrlSegments.Concat(new[] { beList.Name }).ToArray());
-                    builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)beList);
+                    builder.AddComponentParameter(12, "BaseEditModel", beList);
                     builder.AddComponentParameter(13, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                     builder.AddComponentParameter(14, "Depth", Depth);
                     builder.CloseComponent();
@@ -115,7 +115,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchRes
                                 builder.OpenComponent<GenericL1SearchResultComponent>(29);
                                 builder.AddComponentParameter(30, "UrlSegments", UrlSegments.Concat(new[] { beList.Name }).ToArray());
                                 builder.AddComponentParameter(31, "SearchTitleText", "Exclude Property:");
-                                builder.AddComponentParameter(32, "BaseEditModel", (IBaseEditModel)property);
+                                builder.AddComponentParameter(32, "BaseEditModel", property);
                                 builder.AddComponentParameter(33, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                                 builder.AddComponentParameter(34, "Depth", Depth);
                                 builder.CloseComponent();

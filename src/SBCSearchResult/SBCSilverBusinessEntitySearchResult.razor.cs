@@ -73,21 +73,21 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.SBCSearchRes
                 builder.AddComponentParameter(11, "UrlSegments", UrlSegments);
                 // All three children share the same UrlSegments, so every match links to the same
                 // page as the bold title.
-                builder.AddComponentParameter(12, "BaseEditModel", (IBaseEditModel)SBE);
+                builder.AddComponentParameter(12, "BaseEditModel", SBE);
                 builder.AddComponentParameter(13, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                 builder.AddComponentParameter(14, "Depth", Depth);
                 builder.CloseComponent();
                 builder.AddMarkupContent(15, "\n            ");
                 builder.OpenComponent<GenericL1SearchResultComponent>(16);
                 builder.AddComponentParameter(17, "UrlSegments", UrlSegments);
-                builder.AddComponentParameter(18, "BaseEditModel", (IBaseEditModel)SilverBe);
+                builder.AddComponentParameter(18, "BaseEditModel", SilverBe);
                 builder.AddComponentParameter(19, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                 builder.AddComponentParameter(20, "Depth", Depth);
                 builder.CloseComponent();
                 builder.AddMarkupContent(21, "\n            ");
                 builder.OpenComponent<GenericL1SearchResultComponent>(22);
                 builder.AddComponentParameter(23, "UrlSegments", UrlSegments);
-                builder.AddComponentParameter(24, "BaseEditModel", (IBaseEditModel)mainList);
+                builder.AddComponentParameter(24, "BaseEditModel", mainList);
                 builder.AddComponentParameter(25, "ComponentHasLink", new Action<bool>(val => ComponentHasLink(val)));
                 builder.AddComponentParameter(26, "Depth", Depth);
                 builder.CloseComponent();
