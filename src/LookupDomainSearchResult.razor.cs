@@ -88,7 +88,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
 
                 // Each clause check also invokes ComponentHasLink on its first match, before its
                 // sections are rendered.
-                if(HasWHereResult()) {
+                if(HasWhereResult()) {
                     // Every item in the list is rendered, matching or not; a child that finds no
                     // match renders nothing.
                     foreach(var item in LookupOLEDb.QueryExtensions.Where.Append) {
@@ -182,7 +182,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
         /// Checks wether WHERE dictionary(properties with annoations) in database has string values. This returns true or false
         /// </summary>
         /// <returns></returns>
-        private bool HasWHereResult()
+        private bool HasWhereResult()
         {
             if(LookupOLEDb.QueryExtensions != null && LookupOLEDb.QueryExtensions.Where != null && LookupOLEDb.QueryExtensions.Where.Append != null) {
                 foreach(var item in LookupOLEDb.QueryExtensions.Where.Append) {

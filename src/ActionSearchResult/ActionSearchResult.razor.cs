@@ -244,10 +244,10 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                 case DeleteEntityListAction:
                     actionTitle = "DeleteEntityListAction";
                     return;
-                case GetLookupAction removeEntityDataLookupAction:
+                case GetLookupAction:
                     actionTitle = "GetLookupAction";
                     return;
-                case DataParserAction dataParserAction:
+                case DataParserAction:
                     actionTitle = "DataParserAction";
                     return;
                 case ConfirmAction:

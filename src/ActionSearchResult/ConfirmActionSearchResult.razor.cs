@@ -40,7 +40,7 @@ public class ConfirmActionSearchResult : SilverSolutionComponentBase
     public int Depth { get; set; }
 
     [Inject]
-    private IActionTemplateService? atService { get; set; }
+    private IActionTemplateService? actionTemplateService { get; set; }
 
     [Inject]
     IUISearchService uiSearchService { get; set; }

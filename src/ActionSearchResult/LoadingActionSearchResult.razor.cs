@@ -89,7 +89,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
         }
         #endregion
 
-        #region MyRegion
+        #region Methods
         /// <summary>
         /// Returns true only for a non-null action, a non-empty SearchTerm and a positive
         /// CheckModel match.
@@ -97,13 +97,12 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
         private bool ShouldRenderComponent() {
             if (LoadingAction is not null)
             {
-                // String values are passed to CheckModel with ignoreString set; the empty-term
-                // check runs first, so CheckModel never sees a null or empty term.
-                var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(LoadingAction, this.SearchViewModel, this.SearchTerm, searchClass: true);
+                // The empty-term check runs first, so CheckModel never sees a null or empty term.
+                var match = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(LoadingAction, this.SearchViewModel, this.SearchTerm, searchClass: true);
                 // Only a match is reported to the parent, never a miss, so one matching panel is
                 // enough to set the parent's flag.
-                if (genericL1SearchResultComponent) { this.ComponentHasLink(genericL1SearchResultComponent); }
-                return genericL1SearchResultComponent;
+                if (match) { this.ComponentHasLink(match); }
+                return match;
             }
             return false;
         }

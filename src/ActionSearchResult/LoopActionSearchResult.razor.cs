@@ -75,7 +75,7 @@ public class LoopActionSearchResult : SilverSolutionComponentBase
     }
     #endregion
 
-    #region MyRegion
+    #region Methods
     /// <summary>
     /// Returns true only for a non-null action, a non-empty SearchTerm and a positive CheckModel
     /// match. Only a match is reported to the parent.
@@ -84,9 +84,9 @@ public class LoopActionSearchResult : SilverSolutionComponentBase
     {
         if (LoopAction is not null)
         {
-            var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(LoopAction, this.SearchViewModel, this.SearchTerm, searchClass: true);
-            if (genericL1SearchResultComponent) { this.ComponentHasLink(genericL1SearchResultComponent); }
-            return genericL1SearchResultComponent;
+            var match = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(LoopAction, this.SearchViewModel, this.SearchTerm, searchClass: true);
+            if (match) { this.ComponentHasLink(match); }
+            return match;
         }
         return false;
     }

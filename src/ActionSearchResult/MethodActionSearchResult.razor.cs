@@ -101,7 +101,7 @@ public class MethodActionSearchResult : SilverSolutionComponentBase
     }
     #endregion
 
-    #region MyRegion
+    #region Methods
     /// <summary>
     /// Returns true only for a non-null action, a non-empty SearchTerm and a positive CheckModel
     /// match. Only a match is reported to the parent.
@@ -110,9 +110,9 @@ public class MethodActionSearchResult : SilverSolutionComponentBase
     {
         if (MethodAction is not null)
         {
-            var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(MethodAction, this.SearchViewModel, this.SearchTerm, searchClass: true);
-            if (genericL1SearchResultComponent) { this.ComponentHasLink(genericL1SearchResultComponent); }
-            return genericL1SearchResultComponent;
+            var match = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(MethodAction, this.SearchViewModel, this.SearchTerm, searchClass: true);
+            if (match) { this.ComponentHasLink(match); }
+            return match;
         }
         return false;
     }

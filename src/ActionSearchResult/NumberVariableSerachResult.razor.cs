@@ -105,7 +105,7 @@ public class NumberVariableSerachResult : SilverSolutionComponentBase
     }
     #endregion
 
-    #region MyRegion
+    #region Methods
     /// <summary>
     /// Returns true only for a non-null item, a non-empty SearchTerm and a positive CheckModel
     /// match. Only a match is reported to the parent.
@@ -114,12 +114,12 @@ public class NumberVariableSerachResult : SilverSolutionComponentBase
     {
         if (SetNumberVaribaleItem is not null)
         {
-            var genericL1SearchResultComponent = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(SetNumberVaribaleItem, this.SearchViewModel, this.SearchTerm, searchClass: true);
-            if (genericL1SearchResultComponent)
+            var match = !string.IsNullOrEmpty(this.SearchTerm) && this.uiSearchService.CheckModel(SetNumberVaribaleItem, this.SearchViewModel, this.SearchTerm, searchClass: true);
+            if (match)
             {
-                this.ComponentHasLink(genericL1SearchResultComponent);
+                this.ComponentHasLink(match);
             }
-            return genericL1SearchResultComponent;
+            return match;
         }
         return false;
     }

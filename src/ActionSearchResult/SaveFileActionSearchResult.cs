@@ -97,9 +97,9 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
         {
             string result = "";
             result += "/grapheditor/" + Solution.Configuration.ID;
-            foreach (var een in UrlSegments)
+            foreach (var segment in UrlSegments)
             {
-                result += "/" + een;
+                result += "/" + segment;
             }
 
             return result;

@@ -105,14 +105,14 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
                 // position.
                 if (SendMailAction.Attachments != null && SendMailAction.Attachments.Count > 0)
                 {
-                    foreach (MailAttachmentMeta mailattachmentmeta in SendMailAction.Attachments)
+                    foreach (MailAttachmentMeta attachment in SendMailAction.Attachments)
                     {
                         builder.OpenComponent<GenericL1SearchResultComponent>(45);
                         builder.AddComponentParameter(46, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));
                         // Attachments are not edit models, so they are passed as a plain
                         // ObjectModel with IsBaseEditModel false.
                         builder.AddComponentParameter(47, "IsBaseEditModel", false);
-                        builder.AddComponentParameter(48, "ObjectModel", mailattachmentmeta);
+                        builder.AddComponentParameter(48, "ObjectModel", attachment);
                         builder.AddComponentParameter(49, "UrlSegments", UrlSegments);
                         builder.AddComponentParameter(50, "IsAction", true);
                         builder.AddComponentParameter(51, "Depth", Depth);
@@ -120,7 +120,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
 
                         builder.OpenComponent<SilverParameterSearchResult>(52);
                         builder.AddComponentParameter(53, "IsBaseEditModel", false);
-                        builder.AddComponentParameter(54, "ObjectModel", mailattachmentmeta);
+                        builder.AddComponentParameter(54, "ObjectModel", attachment);
                         builder.AddComponentParameter(55, "ComponentHasLink", new Action<bool>(val => ComponentHasLink.Invoke(val)));
                         builder.AddComponentParameter(56, "UrlSegments", UrlSegments);
                         builder.AddComponentParameter(57, "IsAction", true);
@@ -163,9 +163,9 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
         {
             string result = "";
             result += "/grapheditor/" + Solution.Configuration.ID;
-            foreach (var een in UrlSegments)
+            foreach (var segment in UrlSegments)
             {
-                result += "/" + een;
+                result += "/" + segment;
             }
 
             return result;

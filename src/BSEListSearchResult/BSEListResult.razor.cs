@@ -84,14 +84,13 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSEListSearc
 
         private string GenerateLink(string[] urlSegments)
         {
-            string title = "";
-            title = $"/Editor/{Solution.Configuration.ID.ToString()}/BusinessEntities";
+            string link = $"/Editor/{Solution.Configuration.ID.ToString()}/BusinessEntities";
 
             foreach (var urlSegment in urlSegments)
             {
-                title = title + "/" + urlSegment;
+                link = link + "/" + urlSegment;
             }
-            return title;
+            return link;
         }
 
         /// <summary>

@@ -135,13 +135,13 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
                 return CheckResult;
             }
         }
-        private bool LabelHasBarcodeSetting(Silver.Models.EditModel.BusinessEntity.Property Property)
+        private bool LabelHasBarcodeSetting(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
             // A label without barcode settings counts as no match rather than passing null to the
             // search service.
-            if (Property.Label.BarcodeSettings != null)
+            if (prop.Label.BarcodeSettings != null)
             {
-                return uiSearchService.CheckModel<Silver.Models.EditModel.BarcodeSettings>(Property.Label.BarcodeSettings, SearchViewModel, SearchTerm, true);
+                return uiSearchService.CheckModel<Silver.Models.EditModel.BarcodeSettings>(prop.Label.BarcodeSettings, SearchViewModel, SearchTerm, true);
 
             }
             return false;

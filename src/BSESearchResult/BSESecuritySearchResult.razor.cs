@@ -151,14 +151,13 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
         /// </summary>
         private string GenerateLink()
         {
-            string title = "";
-            title = $"/Editor/{Solution.Configuration.ID.ToString()}";
+            string link = $"/Editor/{Solution.Configuration.ID.ToString()}";
 
             foreach (var urlSegment in UrlSegments)
             {
-                title = title + "/" + urlSegment;
+                link = link + "/" + urlSegment;
             }
-            return title;
+            return link;
         }
         private bool HasSecurity()
         {

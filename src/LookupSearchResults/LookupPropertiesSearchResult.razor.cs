@@ -67,17 +67,17 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.LookupSearch
         /// </summary>
         private string GenerateLink()
         {
-            string Link = "";
+            string link = "";
 
-            Link += "/Editor/" + Solution.Configuration.ID.ToString();
+            link += "/Editor/" + Solution.Configuration.ID.ToString();
 
 
             foreach (var item in UrlSegments)
             {
-                Link += "/" + item;
+                link += "/" + item;
             }
 
-            return Link;
+            return link;
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)

@@ -24,17 +24,17 @@ namespace Silver.Services.EditorServices
     {
         private readonly IBaseEntityEditService baseEntityEditService;
         private readonly IBusinessEntityEditService businessEntityEditService;
-        private readonly ISilverControllerEditService silverControlerEditService;
+        private readonly ISilverControllerEditService silverControllerEditService;
         private readonly ILookupEditService lookupEs;
         private readonly IBasementCallEditService basementCallEs;
         private readonly ISilverBusinessEntityEditService silverBusinessEntityEditService;
         private readonly IBusinessEntityListEditService belListService;
 
-        public SearchEditServiceDev(IBaseEntityEditService baseEntityEditService, IBusinessEntityEditService businessEntityEditService, ISilverControllerEditService silverControlerEditService, ILookupEditService lookupEs, IBasementCallEditService basementCallEs, ISilverBusinessEntityEditService silverBusinessEntityEditService, IBusinessEntityListEditService belListService)
+        public SearchEditServiceDev(IBaseEntityEditService baseEntityEditService, IBusinessEntityEditService businessEntityEditService, ISilverControllerEditService silverControllerEditService, ILookupEditService lookupEs, IBasementCallEditService basementCallEs, ISilverBusinessEntityEditService silverBusinessEntityEditService, IBusinessEntityListEditService belListService)
         {
             this.baseEntityEditService = baseEntityEditService;
             this.businessEntityEditService = businessEntityEditService;
-            this.silverControlerEditService = silverControlerEditService;
+            this.silverControllerEditService = silverControllerEditService;
             this.lookupEs = lookupEs;
             this.basementCallEs = basementCallEs;
             this.silverBusinessEntityEditService = silverBusinessEntityEditService;
@@ -85,7 +85,7 @@ namespace Silver.Services.EditorServices
 
             if (includeController)
             {
-                var models = silverControlerEditService.GetControllersList(solution);
+                var models = silverControllerEditService.GetControllersList(solution);
                 // This query is deferred. The filter runs again for each controller when
                 // FirstOrDefault enumerates it.
                 var seList = silverBusinessEntityEditService.GetList(solution)
@@ -138,9 +138,9 @@ namespace Silver.Services.EditorServices
             {
                 // Only the first and last pieces are used. With "a:b:c" the property filter is "a"
                 // and the term is "c", so the middle piece is dropped.
-                var cur = searchTerm.Split(":");
-                searchCol = cur.FirstOrDefault();
-                term = cur.LastOrDefault()!;
+                var parts = searchTerm.Split(":");
+                searchCol = parts.FirstOrDefault();
+                term = parts.LastOrDefault()!;
             }
 
             if (obj == null) return false;

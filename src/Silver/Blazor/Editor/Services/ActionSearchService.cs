@@ -122,8 +122,8 @@ namespace Silver.Blazor.Editor.Services
                     }
                     else
                     {
-                        Type itemValueTypePropety = itemValue.GetType();
-                        if (itemValueTypePropety.IsClass && item.PropertyType != typeof(string))
+                        Type itemValueType = itemValue.GetType();
+                        if (itemValueType.IsClass && item.PropertyType != typeof(string))
                         {
                             var result = SearchInDept(itemValue, searchTerm, matchCase, matchWhole);
                             if (result)
@@ -245,8 +245,8 @@ namespace Silver.Blazor.Editor.Services
                     }
                     else
                     {
-                        Type itemValueTypePropety = itemValue.GetType();
-                        if (itemValueTypePropety.IsClass && item.PropertyType != typeof(string))
+                        Type itemValueType = itemValue.GetType();
+                        if (itemValueType.IsClass && item.PropertyType != typeof(string))
                         {
                             var result = ActionDeepSearch(itemValue, searchTerm, matchCase, matchWhole);
                             if (result)
@@ -278,13 +278,13 @@ namespace Silver.Blazor.Editor.Services
         /// linked action is tested on its own. The action must not be null, and a loop in the chain
         /// would recurse without end.
         /// </summary>
-        public void GetSearchedAction(IAction action, ref List<IAction> fondActions, string searchTerm, bool matchCase = false, bool matchWhole = false)
+        public void GetSearchedAction(IAction action, ref List<IAction> foundActions, string searchTerm, bool matchCase = false, bool matchWhole = false)
         {
             if (ActionDeepSearch(action, searchTerm, matchCase, matchWhole))
-                fondActions.Add(action);
+                foundActions.Add(action);
 
             if (action.Action != null)
-                GetSearchedAction(action.Action, ref fondActions, searchTerm, matchCase, matchWhole);
+                GetSearchedAction(action.Action, ref foundActions, searchTerm, matchCase, matchWhole);
         }
     }
 }

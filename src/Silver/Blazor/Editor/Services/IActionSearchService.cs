@@ -11,5 +11,5 @@ public interface IActionSearchService
     /// <summary>
     /// Matches are appended to the caller's list, which is passed by ref.
     /// </summary>
-    void GetSearchedAction(IAction? action, ref List<IAction?> fondActions, string? searchTerm, bool matchCase = false, bool matchWhole = false);
+    void GetSearchedAction(IAction? action, ref List<IAction?> foundActions, string? searchTerm, bool matchCase = false, bool matchWhole = false);
 }

@@ -75,11 +75,11 @@ public class UISearchService : IUISearchService
 							var isMatch = this.DoesValueExist(propValue.ToString(), searchViewModel, searchTerm);
 							// In functional mode a string matches only when it belongs to the
 							// property named by FunctionalSearchFieldName.
-							var isFunctinalMatch = p.PropertyType == typeof(string) && (p.Name == searchViewModel.FunctionalSearchFieldName);
+							var isFunctionalMatch = p.PropertyType == typeof(string) && (p.Name == searchViewModel.FunctionalSearchFieldName);
 
 							if (searchViewModel.IsFunctional)
 							{
-								if (isFunctinalMatch && isMatch)
+								if (isFunctionalMatch && isMatch)
 								{
 									return true;
 								}
