@@ -85,8 +85,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
 
         private bool PropertyHasSearchValue(Property property)
         {
-            var value = uiSearchService.CheckModel(property, SearchViewModel, SearchTerm, true);
-            return value;
+            return uiSearchService.CheckModel(property, SearchViewModel, SearchTerm, true);
         }
 
         /// <summary>
@@ -94,8 +93,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
         /// </summary>
         private bool PropertyLabelHasSearchValue(Property property)
         {
-            var value = property.Label != null && uiSearchService.CheckModel(property.Label, SearchViewModel, SearchTerm, true);
-            return value;
+            return property.Label != null && uiSearchService.CheckModel(property.Label, SearchViewModel, SearchTerm, true);
         }
 
         /// <summary>
@@ -103,8 +101,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
         /// </summary>
         private bool PropertyInputSearchValue(Property property)
         {
-            var value = property.Input != null && uiSearchService.CheckModel(property.Input, SearchViewModel, SearchTerm, true);
-            return value;
+            return property.Input != null && uiSearchService.CheckModel(property.Input, SearchViewModel, SearchTerm, true);
         }
     }
 }

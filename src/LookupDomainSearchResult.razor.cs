@@ -186,8 +186,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
         {
             if(LookupOLEDb.QueryExtensions != null && LookupOLEDb.QueryExtensions.Where != null && LookupOLEDb.QueryExtensions.Where.Append != null) {
                 foreach(var item in LookupOLEDb.QueryExtensions.Where.Append) {
-                    var result = uiSearchService.CheckModel<IBaseEditModel>(item, SearchViewModel, SearchTerm, true);
-                    if(result) {
+                    if(uiSearchService.CheckModel<IBaseEditModel>(item, SearchViewModel, SearchTerm, true)) {
                         ComponentHasLink.Invoke(true);
                         return true;
                     }
@@ -204,8 +203,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
         {
             if(LookupOLEDb.QueryExtensions != null && LookupOLEDb.QueryExtensions.OrderBy != null && LookupOLEDb.QueryExtensions.OrderBy.Append != null) {
                 foreach(var item in LookupOLEDb.QueryExtensions.OrderBy.Append) {
-                    var result = uiSearchService.CheckModel<IBaseEditModel>(item, SearchViewModel, SearchTerm, true);
-                    if(result) {
+                    if(uiSearchService.CheckModel<IBaseEditModel>(item, SearchViewModel, SearchTerm, true)) {
                         ComponentHasLink.Invoke(true);
                         return true;
                     }
@@ -222,8 +220,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents
         {
             if(LookupOLEDb.QueryExtensions != null && LookupOLEDb.QueryExtensions.Select != null && LookupOLEDb.QueryExtensions.Select.Append != null) {
                 foreach(var item in LookupOLEDb.QueryExtensions.Select.Append) {
-                    var result = uiSearchService.CheckModel<IBaseEditModel>(item, SearchViewModel, SearchTerm, true);
-                    if(result) {
+                    if(uiSearchService.CheckModel<IBaseEditModel>(item, SearchViewModel, SearchTerm, true)) {
                         ComponentHasLink.Invoke(true);
                         return true;
                     }

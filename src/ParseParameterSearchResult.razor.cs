@@ -44,8 +44,7 @@ public class ParseParameterSearchResult : SilverSolutionComponentBase
     {
         if (ParserParameter is not null)
         {
-            var propertyResult = uiSearchService.CheckModel<ParserParameter>(ParserParameter, SearchViewModel, SearchTerm, true);
-            if (propertyResult)
+            if (uiSearchService.CheckModel<ParserParameter>(ParserParameter, SearchViewModel, SearchTerm, true))
                 return true;
         }
         return false;

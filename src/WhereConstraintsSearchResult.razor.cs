@@ -40,8 +40,7 @@ public class WhereConstraintsSearchResult : SilverSolutionComponentBase
         {
             foreach (var constraint in Constraints.Constraint)
             {
-                var parmResult = uiSearchService.CheckModel<Silver.Models.EditModel.CopyAction.ConstraintEditModel>(constraint, SearchViewModel, SearchTerm, true);
-                if (parmResult)
+                if (uiSearchService.CheckModel<Silver.Models.EditModel.CopyAction.ConstraintEditModel>(constraint, SearchViewModel, SearchTerm, true))
                 {
                     return true;
                 }

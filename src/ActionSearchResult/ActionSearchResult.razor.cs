@@ -312,8 +312,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
         /// </summary>
         private string GetActionLink()
         {
-            var actionsLink = "/Editor/" + Solution.Configuration.ID.ToString() + "/actions";
-            return actionsLink;
+            return "/Editor/" + Solution.Configuration.ID.ToString() + "/actions";
         }
 
         /// <summary>

@@ -140,7 +140,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.ActionSearch
         private string GenerateLink()
         {
             var link = "";
-            link = link + "/grapheditor/" + Solution.Configuration.ID.ToString() + "";
+            link = link + "/grapheditor/" + Solution.Configuration.ID.ToString();
             foreach (var seg in UrlSegments)
             {
                 link = link + "/" + seg;

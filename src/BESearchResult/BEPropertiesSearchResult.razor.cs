@@ -167,21 +167,18 @@ public class BEPropertiesSearchResult : SilverSolutionComponentBase
 
   private bool PropertyHasSearchValue(Property property)
   {
-    var check = uiSearchService.CheckModel(property, SearchViewModel, SearchTerm, true);
-    return check;
+    return uiSearchService.CheckModel(property, SearchViewModel, SearchTerm, true);
   }
 
   private bool PropertyLabelHasSearchValue(Property property)
   {
-    var check = property.Label != null 
+    return property.Label != null 
                 && uiSearchService.CheckModel(property.Label, SearchViewModel, SearchTerm, true);
-    return check;
   }
 
   private bool PropertyInputSearchValue(Property property)
   {
-    var check = property.Input != null && 
+    return property.Input != null && 
                 uiSearchService.CheckModel(property.Input, SearchViewModel, SearchTerm, true);
-    return check;
   }
 }

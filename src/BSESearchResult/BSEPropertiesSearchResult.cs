@@ -212,8 +212,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
 
                 foreach (var prop in be.Property)
                 {
-                    var CheckResult = CheckBEProp(prop);
-                    if (CheckResult) { return CheckResult; }
+                    if (CheckBEProp(prop)) { return true; }
 
                 }
             }
@@ -233,8 +232,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
             }
             foreach (var prop in be.Property)
             {
-                var CheckResult = CheckBEProp(prop);
-                if (CheckResult) { return CheckResult; }
+                if (CheckBEProp(prop)) { return true; }
 
             }
 
@@ -246,8 +244,7 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
 
         private bool PropertyHasSearchResult(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
-            var CheckResult = CheckBEProp(prop);
-            if (CheckResult) { return CheckResult; }
+            if (CheckBEProp(prop)) { return true; }
 
 
 
@@ -280,19 +277,17 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
 
         private bool PropHasInput(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
-            var CheckResult = uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Input>(prop.Input, SearchViewModel, SearchTerm, true); return CheckResult;
+            return uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Input>(prop.Input, SearchViewModel, SearchTerm, true);
         }
 
         private bool PropHasList(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
-            var CheckResult = uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.List>(prop.List, SearchViewModel, SearchTerm, true);
-            return CheckResult;
+            return uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.List>(prop.List, SearchViewModel, SearchTerm, true);
 
         }
         private bool PropHasAttribute(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
-            var CheckResult = uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Property>(prop, SearchViewModel, SearchTerm, true);
-            return CheckResult;
+            return uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Property>(prop, SearchViewModel, SearchTerm, true);
 
         }
 
@@ -301,20 +296,17 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
 
         private bool PropHasSearch(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
-            var CheckResult = uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Search>(prop.Search, SearchViewModel, SearchTerm, true);
-            return CheckResult;
+            return uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Search>(prop.Search, SearchViewModel, SearchTerm, true);
 
         }
         private bool PropHasValidators(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
-            var CheckResult = uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Validators>(prop.Validators, SearchViewModel, SearchTerm, true);
-            return CheckResult;
+            return uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Validators>(prop.Validators, SearchViewModel, SearchTerm, true);
 
         }
         private bool PropHasSource(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
-            var CheckResult = uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Source>(prop.Source, SearchViewModel, SearchTerm, true);
-            return CheckResult;
+            return uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Source>(prop.Source, SearchViewModel, SearchTerm, true);
 
         }
         [Inject]

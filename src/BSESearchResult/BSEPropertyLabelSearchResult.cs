@@ -120,19 +120,19 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
         /// </summary>
         private bool PropHasLabel(Silver.Models.EditModel.BusinessEntity.Property prop)
         {
-            var CheckResult = uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Label>(prop.Label, SearchViewModel, SearchTerm, true);
+            var checkResult = uiSearchService.CheckModel<Silver.Models.EditModel.BusinessEntity.Label>(prop.Label, SearchViewModel, SearchTerm, true);
 
 
 
-            if (CheckResult)
+            if (checkResult)
             {
                 PropertyHasLabel(true);
-                return CheckResult;
+                return checkResult;
 
             }
             else
             {
-                return CheckResult;
+                return checkResult;
             }
         }
         private bool LabelHasBarcodeSetting(Silver.Models.EditModel.BusinessEntity.Property prop)

@@ -177,9 +177,8 @@ namespace Silver.Blazor.Editor.Components.Solution.SearchComponents.BSESearchRes
         {
             // searchClass: false matches only Security's own values, so a match that lives
             // only inside a precheck, filter or exception does not show the attribute group.
-            var isAttribute = BusinessEntityEditModel.Security != null &&
+            return BusinessEntityEditModel.Security != null &&
                     uiSearchService.CheckModel(BusinessEntityEditModel.Security, SearchViewModel, SearchTerm, searchClass: false);
-            return isAttribute;
         }
 
         /// <summary>

@@ -146,7 +146,6 @@ namespace Silver.Services.EditorServices
             if (obj == null) return false;
 
             var type = obj.GetType();
-            var name = type.FullName;
             // A DateTime has no reference-type properties worth walking, and recursing into it
             // would only compare its parts.
             if (type == typeof(DateTime)) return false;
@@ -203,10 +202,9 @@ namespace Silver.Services.EditorServices
                             {
                                 if (searchCol != null)
                                 {
-                                    var colName = property.Name;
                                     // The property name is compared without regard to case, so
                                     // "name:x" also limits the search to a property called Name.
-                                    if (colName.Trim().ToLower() != searchCol.ToLower())
+                                    if (property.Name.Trim().ToLower() != searchCol.ToLower())
                                     {
                                         // A value that matches in a different property does not
                                         // count, and the loop goes on to the next property.
@@ -248,19 +246,13 @@ namespace Silver.Services.EditorServices
             }
             if (matchWhole)
             {
-                var contains = (value == searchTerm);
-
-
-                return contains;
+                return value == searchTerm;
             }
             else
             {
                 // Partial matching is substring containment. An empty term after trimming matches
                 // every value.
-                var contains = value.Contains(searchTerm);
-
-                return contains;
-
+                return value.Contains(searchTerm);
             }
 
 

@@ -59,8 +59,7 @@ namespace Silver.Blazor.Editor.Services
             // "Name" and the value "Save", while "a:b:c" gives the property "a" and the value "c".
             if (searchTerm.Contains(":") && !searchTerm.StartsWith("BasementCall:"))
             {
-                var firstIndex = searchTerm.Split(":").FirstOrDefault();
-                deepProperty = firstIndex;
+                deepProperty = searchTerm.Split(":").FirstOrDefault();
                 deepSearch = searchTerm.Split(":").LastOrDefault();
             }
             else
@@ -72,8 +71,6 @@ namespace Silver.Blazor.Editor.Services
                 return false;
 
             Type objType = obj.GetType();
-
-            string fullType = objType.FullName;
 
             // DateTime values are never searched into; the check returns false for them before
             // their properties are walked.
@@ -176,13 +173,11 @@ namespace Silver.Blazor.Editor.Services
             // Determine whether the value matches the search term.
             if (matchWhole)
             {
-                var result = value == searchTerm;
-                return result;
+                return value == searchTerm;
             }
             else
             {
-                var result = value.Contains(searchTerm);
-                return result;
+                return value.Contains(searchTerm);
             }
         }
 
@@ -197,8 +192,6 @@ namespace Silver.Blazor.Editor.Services
                 return false;
 
             Type objType = obj.GetType();
-
-            string fullType = objType.FullName;
 
             if (objType == typeof(DateTime))
             {

@@ -26,8 +26,7 @@ public class UISearchService : IUISearchService
 		if (searchTerm != null && searchViewModel != null &&
 			!String.IsNullOrEmpty(value))
 		{
-			var match = _searchService.IsSearchMatch(value, searchTerm, searchViewModel.MatchCase, searchViewModel.MatchWhole);
-			return match;
+			return _searchService.IsSearchMatch(value, searchTerm, searchViewModel.MatchCase, searchViewModel.MatchWhole);
 		}
 
 		return false;
