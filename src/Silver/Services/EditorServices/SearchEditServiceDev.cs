@@ -197,8 +197,7 @@ namespace Silver.Services.EditorServices
                         }
                         else
                         {
-                            var result = IsSearchMatch(value.ToString()!, term, matchCase, matchWhole);
-                            if (result)
+                            if (IsSearchMatch(value.ToString()!, term, matchCase, matchWhole))
                             {
                                 if (searchCol != null)
                                 {

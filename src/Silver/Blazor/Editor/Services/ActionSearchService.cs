@@ -110,10 +110,9 @@ namespace Silver.Blazor.Editor.Services
                         {
                             // The full term is passed down, so the property filter is worked out
                             // again at every level.
-                            var result = SearchInDept(itemValueEnumerableValue, searchTerm, matchCase, matchWhole);
-                            if (result)
+                            if (SearchInDept(itemValueEnumerableValue, searchTerm, matchCase, matchWhole))
                             {
-                                return result;
+                                return true;
                             }
                         }
                     }
@@ -122,17 +121,15 @@ namespace Silver.Blazor.Editor.Services
                         Type itemValueType = itemValue.GetType();
                         if (itemValueType.IsClass && item.PropertyType != typeof(string))
                         {
-                            var result = SearchInDept(itemValue, searchTerm, matchCase, matchWhole);
-                            if (result)
+                            if (SearchInDept(itemValue, searchTerm, matchCase, matchWhole))
                             {
-                                return result;
+                                return true;
                             }
                         }
                         else
                         {
                             // Check if the value matches the search term.
-                            var deepResult = IsSearchMatch(itemValue.ToString(), deepSearch, matchCase, matchWhole);
-                            if (deepResult)
+                            if (IsSearchMatch(itemValue.ToString(), deepSearch, matchCase, matchWhole))
                             {
                                 // A value that matches but sits under the wrong property does not
                                 // end the search; the loop moves on to the remaining properties.
@@ -141,7 +138,7 @@ namespace Silver.Blazor.Editor.Services
                                     continue;
                                 }
                                 
-                                return deepResult;
+                                return true;
                             }
                         }
                     }
@@ -229,10 +226,9 @@ namespace Silver.Blazor.Editor.Services
 
                         foreach (var itemValueEnumerableValue in itemValueEnumerable)
                         {
-                            var result = ActionDeepSearch(itemValueEnumerableValue, searchTerm, matchCase, matchWhole);
-                            if (result)
+                            if (ActionDeepSearch(itemValueEnumerableValue, searchTerm, matchCase, matchWhole))
                             {
-                                return result;
+                                return true;
                             }
                         }
                     }
@@ -241,17 +237,15 @@ namespace Silver.Blazor.Editor.Services
                         Type itemValueType = itemValue.GetType();
                         if (itemValueType.IsClass && item.PropertyType != typeof(string))
                         {
-                            var result = ActionDeepSearch(itemValue, searchTerm, matchCase, matchWhole);
-                            if (result)
+                            if (ActionDeepSearch(itemValue, searchTerm, matchCase, matchWhole))
                             {
-                                return result;
+                                return true;
                             }
                         }
                         else
                         {
                             // Check if the value matches the search term.
-                            var result = IsSearchMatch(itemValue.ToString(), searchTerm, matchCase, matchWhole);
-                            if (result)
+                            if (IsSearchMatch(itemValue.ToString(), searchTerm, matchCase, matchWhole))
                             {
                                 return true;
                             }

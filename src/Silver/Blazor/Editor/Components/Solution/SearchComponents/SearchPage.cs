@@ -151,11 +151,10 @@ public class SearchPage : ComponentBase
         if (string.IsNullOrEmpty(searchedTerm))
             return;
 
-        var options = searchViewModel;
-        results = (options.CheckFields()
+        results = (searchViewModel.CheckFields()
             ? searchService.SearchAll(solution, searchedTerm)
-            : searchService.SearchCustom(solution, searchedTerm, options.MatchCase, options.MatchWhole, options.IncludeBase, options.IncludeBusiness, options.IncludeController, options.IncludeLookup, options.IncludeBasement)).ToList();
-        foreach (IAction action in actionSearchService.SearchActionCustom(solution, searchedTerm, options.MatchCase, options.MatchWhole))
-            actionSearchService.GetSearchedAction(action, ref actions, searchedTerm, options.MatchCase, options.MatchWhole);
+            : searchService.SearchCustom(solution, searchedTerm, searchViewModel.MatchCase, searchViewModel.MatchWhole, searchViewModel.IncludeBase, searchViewModel.IncludeBusiness, searchViewModel.IncludeController, searchViewModel.IncludeLookup, searchViewModel.IncludeBasement)).ToList();
+        foreach (IAction action in actionSearchService.SearchActionCustom(solution, searchedTerm, searchViewModel.MatchCase, searchViewModel.MatchWhole))
+            actionSearchService.GetSearchedAction(action, ref actions, searchedTerm, searchViewModel.MatchCase, searchViewModel.MatchWhole);
     }
 }
